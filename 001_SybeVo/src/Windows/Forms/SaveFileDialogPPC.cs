@@ -1,0 +1,232 @@
+using System;
+using System.IO;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+using OpenNETCF.IO;
+
+namespace SybeVo.Windows.Forms
+{
+	/// <summary>
+	///  保存ファイルダイアログを指定します。
+	/// </summary>
+	public sealed class SaveFileDialogPPC : SaveFileDialog
+	{
+		private System.Windows.Forms.ContextMenu contextMenu1;
+		private System.Windows.Forms.MenuItem ContextMenuNewFolder;
+		private System.Windows.Forms.MenuItem ContextMenuReload;
+		private System.Windows.Forms.MenuItem ContextMenuDelete;
+		private System.Windows.Forms.MenuItem ContextMenuRename;
+
+		/// <summary>
+		/// デザイナで使用した変数
+		/// </summary>
+		protected override void InitializeComponent()
+		{
+			//
+			// Windows Form デザイナ サポートに必要です。
+			//
+			base.InitializeComponent();
+			this.contextMenu1 = new System.Windows.Forms.ContextMenu();
+			this.ContextMenuNewFolder = new System.Windows.Forms.MenuItem();
+			this.ContextMenuReload = new System.Windows.Forms.MenuItem();
+			this.ContextMenuDelete = new System.Windows.Forms.MenuItem();
+			this.ContextMenuRename = new System.Windows.Forms.MenuItem();
+			// 
+			// FolderList
+			// 
+			this.FolderList.ContextMenu = this.contextMenu1;
+			// 
+			// contextMenu1
+			// 
+			this.contextMenu1.MenuItems.Add(this.ContextMenuNewFolder);
+			this.contextMenu1.MenuItems.Add(this.ContextMenuReload);
+			this.contextMenu1.MenuItems.Add(this.ContextMenuDelete);
+			this.contextMenu1.MenuItems.Add(this.ContextMenuRename);
+			// 
+			// ContextMenuNewFolder
+			// 
+			this.ContextMenuNewFolder.Text = ls.NewFolder;
+			this.ContextMenuNewFolder.Click += new System.EventHandler(this.MenuNewFolder_Click);
+			// 
+			// ContextMenuReload
+			// 
+			this.ContextMenuReload.Text = ls.Refresh;
+			this.ContextMenuReload.Click += new System.EventHandler(this.MenuReload_Click);
+			// 
+			// ContextMenuDelete
+			// 
+			this.ContextMenuDelete.Text = ls.Delete;
+			this.ContextMenuDelete.Click += new System.EventHandler(this.MenuDelete_Click);
+			// 
+			// ContextMenuRename
+			// 
+			this.ContextMenuRename.Text = ls.Rename;
+			this.ContextMenuRename.Click += new System.EventHandler(this.MenuRename_Click);
+		}
+
+
+		private FileSystemWatcher watcher = new FileSystemWatcher();	// ファイルの監視
+		private int FileSystemWatcher_AutoUpdateInterval = 500;			// 自動更新の更新タイミング(ms)
+		private int FileSystemWatcher_AutoUpdateTimer = Environment.TickCount ;	// 自動更新タイマー
+
+		
+		/// <summary>保存ファイルダイアログを生成します</summary>
+		public SaveFileDialogPPC()
+		{
+			// Only name changes of files and folders are watched, so creation, deletion and rename
+			// trigger a refresh but edits to file contents do not.
+			watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName;
+			//監視するファイル名用フィルタ を指定する
+			watcher.Filter = string.Empty;
+			//pathで指定されたディレクトリのサブディレクトリを監視するを指定する
+			watcher.IncludeSubdirectories = true;
+			// イベントハンドラの追加
+			watcher.Created += new FileSystemEventHandler(OnChanged);
+			watcher.Deleted += new FileSystemEventHandler(OnChanged);
+			watcher.Renamed += new RenamedEventHandler(OnRenamed);
+		}
+
+		private void OnChanged(object source, FileSystemEventArgs e)
+		{
+			// At most one refresh per 500 ms; events arriving inside the window are dropped, so
+			// the list can miss the last change of a burst until another event or a manual
+			// refresh.
+			if (this.FileSystemWatcher_AutoUpdateTimer + this.FileSystemWatcher_AutoUpdateInterval < Environment.TickCount )
+			{
+				// Runs on the watcher's notification thread, not necessarily the form's thread.
+				this.UpdateFolderList();
+				this.FileSystemWatcher_AutoUpdateTimer = Environment.TickCount;
+			}
+		}
+
+		private void OnRenamed(object source, RenamedEventArgs e)
+		{
+			if (this.FileSystemWatcher_AutoUpdateTimer + this.FileSystemWatcher_AutoUpdateInterval < Environment.TickCount)
+			{
+				this.UpdateFolderList();
+				this.FileSystemWatcher_AutoUpdateTimer = Environment.TickCount;
+			}
+		}
+
+		/// <summary>Form_Activatedイベント</summary>
+		protected override void Form_Activated(object sender, EventArgs e)
+		{
+			// ファイル監視処理の開始
+			watcher.EnableRaisingEvents = true;	
+			// Event raising is switched on every time the form is activated; the watched path is
+			// not set in this class.
+			base.Form_Activated(sender, e);
+		}
+
+		/// <summary>Form_Closing</summary>
+		protected override void Form_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			// The base class may cancel the close to prompt for overwrite or creation, but
+			// watching is still stopped and disposed here, so a dialog kept open after a declined
+			// prompt no longer refreshes itself.
+			base.Form_Closing(sender, e);
+
+			// ファイル監視処理の停止
+			watcher.EnableRaisingEvents = false;
+			// A disposed watcher cannot be restarted by a later Activated.
+			watcher.Dispose();
+		}
+
+		/// <summary>新しいフォルダを作成する</summary>
+		protected override void MenuNewFolder_Click(object sender, EventArgs e)
+		{
+			System.IO.DirectoryInfo NewDirectoryName = MakeNewFolder(fs.Location, ls.NewFolder);
+			// A name equal to the separator character means no folder was made, and nothing is
+			// auto-selected.
+			if( !NewDirectoryName.Name.Equals(System.IO.Path.DirectorySeparatorChar.ToString()) )
+			{
+				AutoSelectFileName = NewDirectoryName.Name;
+			}
+		}
+
+		/// <summary>選択したファイルを削除する</summary>
+		protected override void MenuDelete_Click(object sender, EventArgs e)
+		{
+			// Acts only when the folder list really holds focus.
+			if( !this.FolderList_TrueFocus() )
+				return;
+
+			// The parent-folder row is not a real entry and cannot be deleted or renamed.
+			if( this.FolderList_SelectedItem_IsUpFolder() )
+				// 親フォルダなら、抜ける
+				return;
+
+			// 選択アイテムをバックアップ
+			int iBackupIndex = this.FolderList_SelectedIndex;
+
+			// 選択アイテムを取得
+			System.IO.FileSystemInfo child;
+			if( this.FolderList_SelectedItem_IsFile() )
+			{
+				// ファイルなら
+				child = new System.IO.FileInfo(this.GetSelectedItemPath());
+			}
+			else
+			{
+				// フォルダなら
+				child = new System.IO.DirectoryInfo(this.GetSelectedItemPath());
+			}
+
+			// After a delete, the row above is selected; this relies on the deleted row not being
+			// at index 0, which holds when the up-folder row sits first.
+			if( DeleteEntry(ref child) )
+			{
+                // 終了後はひとつ前のファイルを選択する
+				this.AutoSelectFileName = this.FolderList.Items[iBackupIndex-1].SubItems[0].Text;
+			}
+			else
+			{
+				// 再度フォーカス
+                this.FolderList_SetFocus(iBackupIndex);
+			}
+		}
+
+		/// <summary>選択したファイル名を変更する</summary>
+		protected override void MenuRename_Click(object sender, EventArgs e)
+		{
+			if( !this.FolderList_TrueFocus() )
+				return;
+
+			if( this.FolderList_SelectedItem_IsUpFolder() )
+				// 親フォルダなら、抜ける
+				return;
+			
+			// 選択アイテムをバックアップ
+			int iBackupIndex = this.FolderList_SelectedIndex;
+
+			// 選択アイテムを取得
+			System.IO.FileSystemInfo child;
+			if( this.FolderList_SelectedItem_IsFile() )
+			{
+				// ファイルなら
+				child = new System.IO.FileInfo(this.GetSelectedItemPath());
+			}
+			else
+			{
+				// フォルダなら
+				child = new System.IO.DirectoryInfo(this.GetSelectedItemPath());
+			}
+
+			// RenameEntry can replace child via ref, so child.Name holds the new name on success.
+			if( RenameEntry(ref child) )
+			{
+				// 終了後は変更したファイルを選択する
+				this.AutoSelectFileName = child.Name;
+				// Sets both the pending auto-select name and the visible text so the renamed row
+				// stays selected through the refresh.
+				this.FolderList_SelectedText = child.Name;
+			}
+			else
+			{
+				// 再度フォーカス
+				this.FolderList_SetFocus(iBackupIndex);
+			}
+		}
+	}
+}
