@@ -33,6 +33,7 @@ namespace SybeVo.Diagnostics
 		/// <summary>
 		/// ProcessInfo class for CreateProcess()
 		/// </summary>
+        [StructLayout(LayoutKind.Sequential)]
         public class ProcessInfo
         {
             public  System.IntPtr hProcess;

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using OpenNETCF.IO;
-using OpenNETCF.Windows.Forms;
-using SybeVo.Windows.CE.Utility;
 using SybeVo.Windows.Forms;
 
 namespace SybeVo.PocketSkyView {

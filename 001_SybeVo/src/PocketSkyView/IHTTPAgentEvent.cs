@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using OpenNETCF.IO;
-using SybeVo.Windows.CE.Net;
 
 namespace SybeVo.PocketSkyView {
 	/// <summary>

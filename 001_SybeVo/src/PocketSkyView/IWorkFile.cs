@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using OpenNETCF.IO;
-using SybeVo.Windows.CE.Utility;
 
 namespace SybeVo.PocketSkyView {
 	/// <summary>

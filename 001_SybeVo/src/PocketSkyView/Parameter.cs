@@ -82,18 +82,18 @@ namespace SybeVo.PocketSkyView
     }
 
     /// <summary>
-    /// This maps a format to its viewer entry. A value outside the five listed, None included,
-    /// throws NotSupportedException.
+    /// This maps a format to its viewer entry, in the order of the document-type combo: Text 0,
+    /// Ruby 1, HTML 2, EBK 3, PDF 4. Any other value, None included, throws NotSupportedException.
     /// </summary>
     public App GetApp(WorkFileType type)
     {
       switch (type)
       {
-        case SybeVo.PocketSkyView.WorkFileType.Text: return AppPath[(int)SybeVo.PocketSkyView.WorkFileType.Text];
-        case SybeVo.PocketSkyView.WorkFileType.Ruby: return AppPath[(int)SybeVo.PocketSkyView.WorkFileType.Ruby];
-        case SybeVo.PocketSkyView.WorkFileType.HTML: return AppPath[(int)SybeVo.PocketSkyView.WorkFileType.HTML];
-        case SybeVo.PocketSkyView.WorkFileType.EBK: return AppPath[(int)SybeVo.PocketSkyView.WorkFileType.EBK];
-        case SybeVo.PocketSkyView.WorkFileType.PDF: return AppPath[(int)SybeVo.PocketSkyView.WorkFileType.PDF];
+        case SybeVo.PocketSkyView.WorkFileType.Text: return AppPath[0];
+        case SybeVo.PocketSkyView.WorkFileType.Ruby: return AppPath[1];
+        case SybeVo.PocketSkyView.WorkFileType.HTML: return AppPath[2];
+        case SybeVo.PocketSkyView.WorkFileType.EBK: return AppPath[3];
+        case SybeVo.PocketSkyView.WorkFileType.PDF: return AppPath[4];
         default: throw new NotSupportedException("Invalid WorkFileType");
       }
     }
@@ -171,7 +171,7 @@ namespace SybeVo.PocketSkyView
 
       // パラメータファイルは、実行ディレクトリにあるものとする
       FileName = "PocketSkyView.xml";
-      FilePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.ToString().Replace("file:///", ""));
+      FilePath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
       // 作家一覧ファイル名
       AuthorIndexFileName = "authorindex.xml";
@@ -206,8 +206,8 @@ namespace SybeVo.PocketSkyView
       ContentsSiteList.Capacity = 2;
       ContentsSiteSelectedIndex = 0;
 
-      // ファイル形式設定
-      WorkFileType = (int) SybeVo.PocketSkyView.WorkFileType.Ruby;
+      // ファイル形式設定 : 文書タイプのコンボの項目 1 (ルビ付きテキスト)
+      WorkFileType = 1;
 
       // Zipファイルを削除するか
       DeleteZipFile = true;
@@ -219,8 +219,7 @@ namespace SybeVo.PocketSkyView
       // アプリケーション毎の設定
       // 各ファイル変換アプリの用意（インスタンス化）とタイプ指定
       AppPath.Clear();
-      // GetApp casts the format to int and uses it as the index here, so these five entries must
-      // cover the integer values of Text, Ruby, HTML, EBK and PDF.
+      // One entry per format, in the order GetApp maps them: Text, Ruby, HTML, EBK and PDF.
       AppPath.Add(new App());
       AppPath.Add(new App());
       AppPath.Add(new App());
@@ -305,24 +304,24 @@ namespace SybeVo.PocketSkyView
           file.WriteLine("\t\t<Application type=\"Text\">");
           // Each application block writes Path before ContentsPathQuoted, nested under its type,
           // which is the order Read relies on.
-          file.WriteLine("\t\t\t<Path>" + AppPath[(int)SybeVo.PocketSkyView.WorkFileType.Text].Path + "</Path>");
-          file.WriteLine("\t\t\t<ContentsPathQuoted>" + (AppPath[(int)SybeVo.PocketSkyView.WorkFileType.Text].ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
+          file.WriteLine("\t\t\t<Path>" + GetApp(SybeVo.PocketSkyView.WorkFileType.Text).Path + "</Path>");
+          file.WriteLine("\t\t\t<ContentsPathQuoted>" + (GetApp(SybeVo.PocketSkyView.WorkFileType.Text).ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
           file.WriteLine("\t\t</Application>");
           file.WriteLine("\t\t<Application type=\"Ruby\">");
-          file.WriteLine("\t\t\t<Path>" + AppPath[(int)SybeVo.PocketSkyView.WorkFileType.Ruby].Path + "</Path>");
-          file.WriteLine("\t\t\t<ContentsPathQuoted>" + (AppPath[(int)SybeVo.PocketSkyView.WorkFileType.Ruby].ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
+          file.WriteLine("\t\t\t<Path>" + GetApp(SybeVo.PocketSkyView.WorkFileType.Ruby).Path + "</Path>");
+          file.WriteLine("\t\t\t<ContentsPathQuoted>" + (GetApp(SybeVo.PocketSkyView.WorkFileType.Ruby).ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
           file.WriteLine("\t\t</Application>");
           file.WriteLine("\t\t<Application type=\"HTML\">");
-          file.WriteLine("\t\t\t<Path>" + AppPath[(int)SybeVo.PocketSkyView.WorkFileType.HTML].Path + "</Path>");
-          file.WriteLine("\t\t\t<ContentsPathQuoted>" + (AppPath[(int)SybeVo.PocketSkyView.WorkFileType.HTML].ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
+          file.WriteLine("\t\t\t<Path>" + GetApp(SybeVo.PocketSkyView.WorkFileType.HTML).Path + "</Path>");
+          file.WriteLine("\t\t\t<ContentsPathQuoted>" + (GetApp(SybeVo.PocketSkyView.WorkFileType.HTML).ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
           file.WriteLine("\t\t</Application>");
           file.WriteLine("\t\t<Application type=\"EBK\">");
-          file.WriteLine("\t\t\t<Path>" + AppPath[(int)SybeVo.PocketSkyView.WorkFileType.EBK].Path + "</Path>");
-          file.WriteLine("\t\t\t<ContentsPathQuoted>" + (AppPath[(int)SybeVo.PocketSkyView.WorkFileType.EBK].ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
+          file.WriteLine("\t\t\t<Path>" + GetApp(SybeVo.PocketSkyView.WorkFileType.EBK).Path + "</Path>");
+          file.WriteLine("\t\t\t<ContentsPathQuoted>" + (GetApp(SybeVo.PocketSkyView.WorkFileType.EBK).ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
           file.WriteLine("\t\t</Application>");
           file.WriteLine("\t\t<Application type=\"PDF\">");
-          file.WriteLine("\t\t\t<Path>" + AppPath[(int)SybeVo.PocketSkyView.WorkFileType.PDF].Path + "</Path>");
-          file.WriteLine("\t\t\t<ContentsPathQuoted>" + (AppPath[(int)SybeVo.PocketSkyView.WorkFileType.PDF].ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
+          file.WriteLine("\t\t\t<Path>" + GetApp(SybeVo.PocketSkyView.WorkFileType.PDF).Path + "</Path>");
+          file.WriteLine("\t\t\t<ContentsPathQuoted>" + (GetApp(SybeVo.PocketSkyView.WorkFileType.PDF).ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
           file.WriteLine("\t\t</Application>");
           file.WriteLine("\t</Applications>");
 

@@ -22,6 +22,7 @@ namespace SybeVo.PocketSkyView
 		private System.Windows.Forms.MenuItem Menu_AuthorIndex;
 		private System.Windows.Forms.MenuItem Menu_View;
 		private System.Windows.Forms.MenuItem Menu_Preference;
+		private System.Windows.Forms.MenuItem Menu_LoadDefault;
 		#endregion
 		#region windows.cs で生成する : Function PANEL
 		private System.Windows.Forms.MenuItem Menu_Document;
@@ -248,6 +249,7 @@ namespace SybeVo.PocketSkyView
 			this.menuItem4 = new System.Windows.Forms.MenuItem();
 			this.Menu_Document = new System.Windows.Forms.MenuItem();
 			this.Menu_Preference = new System.Windows.Forms.MenuItem();
+			this.Menu_LoadDefault = new System.Windows.Forms.MenuItem();
 			this.Menu_AuthorIndex = new System.Windows.Forms.MenuItem();
 			this.menuItem1 = new System.Windows.Forms.MenuItem();
 			this.Menu_About = new System.Windows.Forms.MenuItem();
@@ -308,6 +310,7 @@ namespace SybeVo.PocketSkyView
 			this.Menu_File.MenuItems.Add(this.menuItem4);
 			this.Menu_File.MenuItems.Add(this.Menu_Document);
 			this.Menu_File.MenuItems.Add(this.Menu_Preference);
+			this.Menu_File.MenuItems.Add(this.Menu_LoadDefault);
 			this.Menu_File.MenuItems.Add(this.Menu_AuthorIndex);
 			this.Menu_File.MenuItems.Add(this.menuItem1);
 			this.Menu_File.MenuItems.Add(this.Menu_About);
@@ -333,6 +336,11 @@ namespace SybeVo.PocketSkyView
 			// 
 			this.Menu_Preference.Text = "設定";
 			this.Menu_Preference.Click += new System.EventHandler(this.Menu_Preference_Click);
+			// 
+			// Menu_LoadDefault
+			// 
+			this.Menu_LoadDefault.Text = "設定の初期化";
+			this.Menu_LoadDefault.Click += new System.EventHandler(this.LoadDefault_Click);
 			// 
 			// Menu_AuthorIndex
 			// 
@@ -1151,7 +1159,7 @@ namespace SybeVo.PocketSkyView
 		#region About
 		private void GetThisPath()
 		{
-			ThisFullPath = Assembly.GetExecutingAssembly().GetName().CodeBase.ToString().Replace("file:///","");
+			ThisFullPath = new Uri( Assembly.GetExecutingAssembly().GetName().CodeBase ).LocalPath;
 			ThisFileName = Path.GetFileName( ThisFullPath );
 			ThisWorkDir = Path.GetDirectoryName( ThisFullPath );
 			// The help file is looked up in the Windows special folder, not next to the program.
@@ -1534,6 +1542,7 @@ namespace SybeVo.PocketSkyView
 			ContentsFolderPath.Items[0] = Path.GetFileName( Lib.Param.ContentsDir ) + " ( " + Lib.Param.ContentsDir + " ) ";
 			ContentsFolderPath.SelectedIndex = 0;
 			// TargetURL
+			TargetURLSelector.Items.Clear();
 			for (int i = 0 ; i < Lib.Param.WorksFileSiteList.Count ; i++)
 			{
 				TargetURLSelector.Items.Add( Lib.Param.WorksFileSiteList[i] );
@@ -1542,6 +1551,7 @@ namespace SybeVo.PocketSkyView
 			// throws.
 			TargetURLSelector.SelectedIndex = Lib.Param.WorksFileSiteSelectedIndex;
 			// AuthorIndex
+			AuthorIndexURL.Items.Clear();
 			for (int i = 0 ; i < Lib.Param.AuthorIndexSiteList.Count ; i++)
 			{
 				AuthorIndexURL.Items.Add( Lib.Param.AuthorIndexSiteList[i] );

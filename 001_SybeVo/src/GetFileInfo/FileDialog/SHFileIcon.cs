@@ -86,6 +86,7 @@ namespace SybeVo.GetFileInfo.FileDialog
             DI_NORMAL = 0x00000003
         }
 
+        [StructLayout(LayoutKind.Sequential)]
         private class BITMAPINFOHEADER
         {
             public uint biSize;

@@ -20,4 +20,79 @@ namespace OpenNETCF.IO
 
 	public delegate void FileSystemEventHandler(object sender, FileSystemEventArgs e);
 	public delegate void RenamedEventHandler(object sender, RenamedEventArgs e);
+
+	/// <summary>
+	/// Watches a folder for created, deleted and renamed entries. The work is handed on to
+	/// System.IO.FileSystemWatcher; an empty Path watches the current directory.
+	/// </summary>
+	public class FileSystemWatcher : System.IDisposable
+	{
+		private System.IO.FileSystemWatcher watcher = new System.IO.FileSystemWatcher();
+		private string path = string.Empty;
+
+		public event FileSystemEventHandler Created;
+		public event FileSystemEventHandler Deleted;
+		public event RenamedEventHandler Renamed;
+
+		public FileSystemWatcher()
+		{
+			watcher.Created += new System.IO.FileSystemEventHandler(this.OnChanged);
+			watcher.Deleted += new System.IO.FileSystemEventHandler(this.OnChanged);
+			watcher.Renamed += new System.IO.RenamedEventHandler(this.OnRenamed);
+		}
+
+		public string Path
+		{
+			get { return path; }
+			set { path = (value == null) ? string.Empty : value; }
+		}
+
+		public NotifyFilters NotifyFilter
+		{
+			get { return (NotifyFilters)watcher.NotifyFilter; }
+			set { watcher.NotifyFilter = (System.IO.NotifyFilters)value; }
+		}
+
+		public string Filter
+		{
+			get { return watcher.Filter; }
+			set { watcher.Filter = value; }
+		}
+
+		public bool IncludeSubdirectories
+		{
+			get { return watcher.IncludeSubdirectories; }
+			set { watcher.IncludeSubdirectories = value; }
+		}
+
+		public bool EnableRaisingEvents
+		{
+			get { return watcher.EnableRaisingEvents; }
+			set
+			{
+				if (value)
+				{
+					watcher.Path = (path.Length == 0) ? Directory.GetCurrentDirectory() : path;
+				}
+				watcher.EnableRaisingEvents = value;
+			}
+		}
+
+		private void OnChanged(object sender, System.IO.FileSystemEventArgs e)
+		{
+			FileSystemEventArgs args = new FileSystemEventArgs((WatcherChangeTypes)e.ChangeType, watcher.Path, e.Name);
+			FileSystemEventHandler handler = (e.ChangeType == System.IO.WatcherChangeTypes.Created) ? Created : Deleted;
+			if (handler != null) handler(this, args);
+		}
+
+		private void OnRenamed(object sender, System.IO.RenamedEventArgs e)
+		{
+			if (Renamed != null) Renamed(this, new RenamedEventArgs(WatcherChangeTypes.Renamed, watcher.Path, e.Name, e.OldName));
+		}
+
+		public void Dispose()
+		{
+			watcher.Dispose();
+		}
+	}
 } // namespace

@@ -133,6 +133,12 @@ namespace SybeVo.Windows.Forms
 			this.Close();
 		}
 
+		/// <summary>上下キーはフォーカス移動に使わず、メニューの選択に使う</summary>
+		protected override bool IsInputKey(Keys keyData)
+		{
+			return (keyData == Keys.Up || keyData == Keys.Down) || base.IsInputKey(keyData);
+		}
+
 		/// <summary>×ボタンで戻った際の処理</summary>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{

@@ -1,8 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using OpenNETCF.IO;
-using OpenNETCF.Windows.Forms;
-using SybeVo.Windows.CE.Utility;
 
 namespace SybeVo.Windows.Forms {
 	/// <summary>

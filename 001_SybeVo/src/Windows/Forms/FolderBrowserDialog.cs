@@ -173,6 +173,7 @@ namespace SybeVo.Windows.Forms
             // FileListView
             // 
             this.FolderList.Dock = DockStyle.Fill;
+            this.FolderList.PathSeparator = Path.DirectorySeparatorChar.ToString();
             // 
             // MenuSelect
             // 

@@ -1,0 +1,108 @@
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using SybeVo.PocketSkyView;
+using Xunit;
+
+namespace PocketSkyView.Tests
+{
+	public class FolderBrowser : SybeVo.Windows.Forms.FolderBrowserDialog
+	{
+		public string Choose(params string[] names)
+		{
+			InternalRootLabel = DefaultDeviceName;
+			TreeNode node = FolderList.Nodes.Add(DefaultDeviceName);
+			foreach (string name in names)
+			{
+				node = node.Nodes.Add(name);
+			}
+			return PathReplace(node);
+		}
+	}
+
+	/// <summary>The main form as Main starts it; needs a display (the README runs the tests under Xvfb).</summary>
+	public class FormTests : IClassFixture<SiteFixture>
+	{
+		private readonly SiteFixture site;
+
+		public FormTests(SiteFixture site)
+		{
+			this.site = site;
+		}
+
+		private static T Field<T>(object form, string name)
+		{
+			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+		}
+
+		private static void Call(object form, string name)
+		{
+			form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+		}
+
+		[Fact]
+		public void FolderBrowser_GivesTheChosenFolderAsAPlainPath()
+		{
+			using (FolderBrowser browser = new FolderBrowser())
+			{
+				Assert.Equal("/tmp/a b", browser.Choose("tmp", "a b"));
+			}
+		}
+
+		[Fact]
+		public void Start_OpensTheListPageWithTheSitesAuthorsAndSettings()
+		{
+			using (TempDir dir = new TempDir())
+			{
+				Parameter param = Parameter.GetInstance();
+				param.SetDefault();
+				string settings = Path.Combine(param.FilePath, param.FileName);
+				param.AuthorIndexSiteList[0] = site.Site + "index_pages/person_all.html";
+				param.WorksFileSiteList.Add(site.Site);
+				param.AuthorIndexDir = param.WorksFileDir = param.WorkCardDir = dir.Path;
+				Assert.True(param.Write());
+				param.SetDefault();
+				try
+				{
+					using (SybeVo.PocketSkyView.PocketSkyView form = new SybeVo.PocketSkyView.PocketSkyView())
+					{
+						form.Show();
+						Application.DoEvents();
+						// What the first activation runs.
+						Call(form, "FormIntialize");
+						Assert.True(Field<Panel>(form, "Panel_List").Enabled);
+						Assert.NotNull(Field<PictureBox>(form, "pictureBox1").Image);
+						Assert.Equal(1, Field<ComboBox>(form, "WorkFileType").SelectedIndex);
+						Assert.True(File.Exists(Path.Combine(dir.Path, "authorindex.xml")));
+						ListView authors = Field<ListView>(form, "AuthorList");
+						// The author list is filled by its display timer once the kana row settles.
+						for (int i = 0; i < 100 && authors.Items.Count == 0; i++)
+						{
+							System.Threading.Thread.Sleep(20);
+							Application.DoEvents();
+						}
+						Assert.Equal(new[] { "青木 春彦", "石川夏子" }, new[] { authors.Items[0].Text, authors.Items[1].Text });
+						Assert.StartsWith("Ver. ", Field<Label>(form, "About_ThisVersion").Text);
+
+						// File > online/offline flips the state and saves it.
+						MenuItem online = Field<MenuItem>(form, "Menu_Online");
+						form.GetType().GetMethod("Menu_Online_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { online, System.EventArgs.Empty });
+						Assert.False(online.Checked);
+						Assert.Contains("<OnLine>0</OnLine>", File.ReadAllText(settings));
+
+						// Reset to the defaults lists each site once.
+						param.SetDefault();
+						Call(form, "SetParam");
+						Call(form, "SetParam");
+						Assert.Equal(2, Field<ComboBox>(form, "TargetURLSelector").Items.Count);
+						Assert.Single(Field<ComboBox>(form, "AuthorIndexURL").Items);
+					}
+				}
+				finally
+				{
+					File.Delete(settings);
+				}
+			}
+		}
+	}
+}
