@@ -18,6 +18,14 @@ namespace PocketSkyView.Tests
 			}
 			return PathReplace(node);
 		}
+
+		public string OpenOn(string path)
+		{
+			SelectedPath = path;
+			typeof(SybeVo.Windows.Forms.FolderBrowserDialog).GetMethod("Form_Activated", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(this, new object[] { this, System.EventArgs.Empty });
+			return PathReplace(FolderList.SelectedNode);
+		}
 	}
 
 	/// <summary>The main form as Main starts it; needs a display (the README runs the tests under Xvfb).</summary>
@@ -46,6 +54,17 @@ namespace PocketSkyView.Tests
 			using (FolderBrowser browser = new FolderBrowser())
 			{
 				Assert.Equal("/tmp/a b", browser.Choose("tmp", "a b"));
+			}
+			using (TempDir dir = new TempDir())
+			using (FolderBrowser browser = new FolderBrowser())
+			{
+				Directory.CreateDirectory(Path.Combine(dir.Path, "a b"));
+				Assert.Equal(Path.Combine(dir.Path, "a b"), browser.OpenOn(Path.Combine(dir.Path, "a b")));
+			}
+			using (FolderBrowser browser = new FolderBrowser())
+			{
+				// A folder that is gone opens the browser on the device root.
+				Assert.Equal("/", browser.OpenOn("/nonexistent/folder"));
 			}
 		}
 

@@ -294,7 +294,7 @@ namespace SybeVo.Windows.Forms
             FolderList.Nodes[0].Expand();
 
             FocusToInitialFolder(path);
-            if (path.Equals(@"\"))
+            if (path.Equals(Path.DirectorySeparatorChar.ToString()))
             {
                 FolderList.SelectedNode = FolderList.Nodes[0];
             }
