@@ -16,6 +16,8 @@
 #include <sys/wait.h>
 #include <time.h>
 
+#include "../cmdline.h"
+
 extern char **environ;
 
 #define SPI_GETPLATFORMTYPE 0x101
@@ -61,31 +63,17 @@ int SHGetSpecialFolderPath(void *hwnd, char *path, int folder, int create)
 	return 1;
 }
 
-/* Splits a command line as the device's C runtime does: at blanks, with double quotes grouping
- * and removed. The caller frees argv[first..] and argv. */
+/* Splits a command line as the device's C runtime does (cmdline.h), after the image as
+ * argv[0]. The caller frees it with free_args. */
 static char **split_args(const char *image, const char *cmdline)
 {
 	size_t len = cmdline ? strlen(cmdline) : 0;
 	char **argv = calloc(len / 2 + 3, sizeof(char *));
 	int argc = 0;
 	argv[argc++] = strdup(image);
-	while (cmdline && *cmdline) {
-		char *arg, *out;
-		int quoted = 0;
-		while (*cmdline == ' ' || *cmdline == '\t')
-			cmdline++;
-		if (*cmdline == '\0')
-			break;
-		arg = out = malloc(len + 1);
-		while (*cmdline && (quoted || (*cmdline != ' ' && *cmdline != '\t'))) {
-			if (*cmdline == '"')
-				quoted = !quoted;
-			else
-				*out++ = *cmdline;
-			cmdline++;
-		}
-		*out = '\0';
-		argv[argc++] = arg;
+	while (cmdline && *(cmdline += strspn(cmdline, " \t"))) {
+		argv[argc] = malloc(len + 1);
+		cmdline = next_arg(cmdline, argv[argc++]);
 	}
 	argv[argc] = NULL;
 	return argv;

@@ -9,6 +9,8 @@
 #include <string.h>
 #include <sys/wait.h>
 
+#include "../cmdline.h"
+
 extern char **environ;
 
 static int running = 0;
@@ -34,23 +36,6 @@ int UnZipCheckArchive(const char *file, int mode)
 int UnZipGetRunning(void)
 {
 	return running;
-}
-
-/* Reads the next argument: blanks separate, double quotes group and are removed. */
-static const char *next_arg(const char *p, char *out)
-{
-	int quoted = 0;
-	while (*p == ' ' || *p == '\t')
-		p++;
-	while (*p && (quoted || (*p != ' ' && *p != '\t'))) {
-		if (*p == '"')
-			quoted = !quoted;
-		else
-			*out++ = *p;
-		p++;
-	}
-	*out = '\0';
-	return p;
 }
 
 /* "-x ARCHIVE DIR": extracts every entry of ARCHIVE into DIR, overwriting; 0 on success. */
