@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using SybeVo.PocketSkyView;
@@ -43,9 +44,9 @@ namespace PocketSkyView.Tests
 			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 		}
 
-		private static void Call(object form, string name)
+		private static void Call(object form, string name, params object[] args)
 		{
-			form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+			form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args.Length == 0 ? null : args);
 		}
 
 		[Fact]
@@ -105,14 +106,37 @@ namespace PocketSkyView.Tests
 
 						// File > online/offline flips the state and saves it.
 						MenuItem online = Field<MenuItem>(form, "Menu_Online");
-						form.GetType().GetMethod("Menu_Online_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { online, System.EventArgs.Empty });
+						Call(form, "Menu_Online_Click", online, System.EventArgs.Empty);
 						Assert.False(online.Checked);
 						Assert.Contains("<OnLine>0</OnLine>", File.ReadAllText(settings));
 
-						// Reset to the defaults lists each site once.
-						param.SetDefault();
-						Call(form, "SetParam");
-						Call(form, "SetParam");
+						// Document settings: unticking and re-ticking the application keeps the path the box shows.
+						param.GetApp(2).Path = "/some/folder/viewer.exe";
+						Field<ComboBox>(form, "WorkFileType").SelectedIndex = 2;
+						CheckBox check = Field<CheckBox>(form, "ApplicatonSelect_Check");
+						check.Checked = false;
+						Call(form, "ApplicatonSelect_Check_Click", check, System.EventArgs.Empty);
+						check.Checked = true;
+						Call(form, "ApplicatonSelect_Check_Click", check, System.EventArgs.Empty);
+						Assert.Contains("<Path>/some/folder/viewer.exe</Path>", File.ReadAllText(settings));
+
+						// File > 設定の初期化, answered Yes, saves the defaults and lists each site once.
+						using (Timer yes = new Timer { Interval = 100 })
+						{
+							yes.Tick += delegate
+							{
+								foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+								{
+									if (open != form)
+									{
+										open.DialogResult = DialogResult.Yes;
+									}
+								}
+							};
+							yes.Start();
+							Call(form, "LoadDefault_Click", null, System.EventArgs.Empty);
+						}
+						Assert.Contains("<OnLine>1</OnLine>", File.ReadAllText(settings));
 						Assert.Equal(2, Field<ComboBox>(form, "TargetURLSelector").Items.Count);
 						Assert.Single(Field<ComboBox>(form, "AuthorIndexURL").Items);
 					}

@@ -1391,7 +1391,7 @@ namespace SybeVo.PocketSkyView
 		{
 			try
 			{
-				SybeVo.Diagnostics.Process.Start( @"http://www.partner.example/" ,"" );
+				SybeVo.Diagnostics.Process.Start( @"http://www.partner.example/" );
 			}
 				#region Else
 			catch
@@ -1404,7 +1404,7 @@ namespace SybeVo.PocketSkyView
 		{
 			try
 			{
-				SybeVo.Diagnostics.Process.Start( @"http://vendor.example/software/pocketskyview/" ,"" );
+				SybeVo.Diagnostics.Process.Start( @"http://vendor.example/software/pocketskyview/" );
 			}
 				#region Else
 			catch
@@ -1648,6 +1648,7 @@ namespace SybeVo.PocketSkyView
 			if (MessageBox.Show( "設定値を初期状態に戻しますか？", "選択", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
 			{
 				Lib.Param.SetDefault();
+				Lib.Param.Write();
 				SetParam();
 			}
 		}
@@ -1729,7 +1730,10 @@ namespace SybeVo.PocketSkyView
 			{
 				if (!"".Equals(ApplicatonSelect_ComboBox.Items[0]))
 				{
-					Lib.Param.GetApp(this.WorkFileType.SelectedIndex).Path = (string)ApplicatonSelect_ComboBox.Items[0];
+					// Item 0 shows "name ( path ) "; only the path is saved.
+					string label = (string)ApplicatonSelect_ComboBox.Items[0];
+					int pathStart = label.IndexOf(" ( ") + 3;
+					Lib.Param.GetApp(this.WorkFileType.SelectedIndex).Path = label.Substring(pathStart, label.Length - pathStart - 3);
 					Lib.Param.Write();
 				}
 				if (ApplicatonSelect_ContentsPathQuoted.Checked)
