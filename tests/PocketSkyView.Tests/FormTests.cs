@@ -70,6 +70,47 @@ namespace PocketSkyView.Tests
 		}
 
 		[Fact]
+		public void SaveDialog_ListsAFileMadeWhileItIsOpen()
+		{
+			string current = Directory.GetCurrentDirectory();
+			using (TempDir dir = new TempDir())
+			{
+				// The dialog's watcher has no path of its own, so it watches the current folder.
+				Directory.SetCurrentDirectory(dir.Path);
+				try
+				{
+					using (SybeVo.Windows.Forms.SaveFileDialog dialog = SybeVo.Windows.Forms.FileDialogFactory.MakeSaveFileDialog())
+					{
+						dialog.InitialDirectory = dir.Path;
+						dialog.Show();
+						Call(dialog, "Form_Activated", dialog, System.EventArgs.Empty);
+						ListView list = Field<ListView>(dialog, "FolderList");
+						// Refreshes closer than 500 ms to the last one are dropped.
+						System.Threading.Thread.Sleep(600);
+						File.WriteAllText(Path.Combine(dir.Path, "made.txt"), "");
+						for (int i = 0; i < 100 && !list.Items.Cast<ListViewItem>().Any(item => item.Text == "made.txt"); i++)
+						{
+							System.Threading.Thread.Sleep(20);
+							Application.DoEvents();
+						}
+						Assert.Contains("made.txt", list.Items.Cast<ListViewItem>().Select(item => item.Text));
+
+						// A close refused for want of a name stops watching; activating and closing again still work.
+						System.ComponentModel.CancelEventArgs close = new System.ComponentModel.CancelEventArgs();
+						Call(dialog, "Form_Closing", dialog, close);
+						Assert.True(close.Cancel);
+						Call(dialog, "Form_Activated", dialog, System.EventArgs.Empty);
+						Call(dialog, "Form_Closing", dialog, new System.ComponentModel.CancelEventArgs());
+					}
+				}
+				finally
+				{
+					Directory.SetCurrentDirectory(current);
+				}
+			}
+		}
+
+		[Fact]
 		public void Start_OpensTheListPageWithTheSitesAuthorsAndSettings()
 		{
 			using (TempDir dir = new TempDir())

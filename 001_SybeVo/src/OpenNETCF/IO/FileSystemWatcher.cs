@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 
 namespace OpenNETCF.IO
 {
@@ -23,12 +24,15 @@ namespace OpenNETCF.IO
 
 	/// <summary>
 	/// Watches a folder for created, deleted and renamed entries. The work is handed on to
-	/// System.IO.FileSystemWatcher; an empty Path watches the current directory.
+	/// System.IO.FileSystemWatcher; an empty Path watches the current directory. The events reach
+	/// the handlers on the thread that switched raising on (a form's thread), while it is still on.
 	/// </summary>
 	public class FileSystemWatcher : System.IDisposable
 	{
 		private System.IO.FileSystemWatcher watcher = new System.IO.FileSystemWatcher();
 		private string path = string.Empty;
+		private SynchronizationContext context;
+		private bool disposed;
 
 		public event FileSystemEventHandler Created;
 		public event FileSystemEventHandler Deleted;
@@ -70,9 +74,12 @@ namespace OpenNETCF.IO
 			get { return watcher.EnableRaisingEvents; }
 			set
 			{
+				// A disposed watcher stays off; switching it again does nothing.
+				if (disposed) return;
 				if (value)
 				{
 					watcher.Path = (path.Length == 0) ? Directory.GetCurrentDirectory() : path;
+					context = SynchronizationContext.Current;
 				}
 				watcher.EnableRaisingEvents = value;
 			}
@@ -82,16 +89,24 @@ namespace OpenNETCF.IO
 		{
 			FileSystemEventArgs args = new FileSystemEventArgs((WatcherChangeTypes)e.ChangeType, watcher.Path, e.Name);
 			FileSystemEventHandler handler = (e.ChangeType == System.IO.WatcherChangeTypes.Created) ? Created : Deleted;
-			if (handler != null) handler(this, args);
+			if (handler != null) Raise(delegate { handler(this, args); });
 		}
 
 		private void OnRenamed(object sender, System.IO.RenamedEventArgs e)
 		{
-			if (Renamed != null) Renamed(this, new RenamedEventArgs(WatcherChangeTypes.Renamed, watcher.Path, e.Name, e.OldName));
+			RenamedEventArgs args = new RenamedEventArgs(WatcherChangeTypes.Renamed, watcher.Path, e.Name, e.OldName);
+			if (Renamed != null) Raise(delegate { Renamed(this, args); });
+		}
+
+		private void Raise(SendOrPostCallback raise)
+		{
+			if (context == null) raise(null);
+			else context.Post(delegate(object state) { if (watcher.EnableRaisingEvents) raise(state); }, null);
 		}
 
 		public void Dispose()
 		{
+			disposed = true;
 			watcher.Dispose();
 		}
 	}

@@ -92,8 +92,7 @@ namespace SybeVo.Windows.Forms
 			// dropped, not queued.
 			if (this.FileSystemWatcher_AutoUpdateTimer + this.FileSystemWatcher_AutoUpdateInterval < Environment.TickCount )
 			{
-				// This runs on the watcher's notification thread, not necessarily the form's
-				// thread.
+				// The watcher raises this on the thread that switched it on, the form's thread.
 				this.UpdateFolderList();
 				this.FileSystemWatcher_AutoUpdateTimer = Environment.TickCount;
 			}

@@ -93,7 +93,7 @@ namespace SybeVo.Windows.Forms
 			// refresh.
 			if (this.FileSystemWatcher_AutoUpdateTimer + this.FileSystemWatcher_AutoUpdateInterval < Environment.TickCount )
 			{
-				// Runs on the watcher's notification thread, not necessarily the form's thread.
+				// The watcher raises this on the thread that switched it on, the form's thread.
 				this.UpdateFolderList();
 				this.FileSystemWatcher_AutoUpdateTimer = Environment.TickCount;
 			}
