@@ -49,6 +49,16 @@ namespace PocketSkyView.Tests
 			form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args.Length == 0 ? null : args);
 		}
 
+		/// <summary>Lets the form's messages and timers run until done holds, for two seconds at most.</summary>
+		private static void PumpUntil(System.Func<bool> done)
+		{
+			for (int i = 0; i < 100 && !done(); i++)
+			{
+				System.Threading.Thread.Sleep(20);
+				Application.DoEvents();
+			}
+		}
+
 		[Fact]
 		public void FolderBrowser_GivesTheChosenFolderAsAPlainPath()
 		{
@@ -88,11 +98,7 @@ namespace PocketSkyView.Tests
 						// Refreshes closer than 500 ms to the last one are dropped.
 						System.Threading.Thread.Sleep(600);
 						File.WriteAllText(Path.Combine(dir.Path, "made.txt"), "");
-						for (int i = 0; i < 100 && !list.Items.Cast<ListViewItem>().Any(item => item.Text == "made.txt"); i++)
-						{
-							System.Threading.Thread.Sleep(20);
-							Application.DoEvents();
-						}
+						PumpUntil(() => list.Items.Cast<ListViewItem>().Any(item => item.Text == "made.txt"));
 						Assert.Contains("made.txt", list.Items.Cast<ListViewItem>().Select(item => item.Text));
 
 						// A close refused for want of a name stops watching; activating and closing again still work.
@@ -137,11 +143,7 @@ namespace PocketSkyView.Tests
 						Assert.True(File.Exists(Path.Combine(dir.Path, "authorindex.xml")));
 						ListView authors = Field<ListView>(form, "AuthorList");
 						// The author list is filled by its display timer once the kana row settles.
-						for (int i = 0; i < 100 && authors.Items.Count == 0; i++)
-						{
-							System.Threading.Thread.Sleep(20);
-							Application.DoEvents();
-						}
+						PumpUntil(() => authors.Items.Count > 0);
 						Assert.Equal(new[] { "青木 春彦", "石川夏子" }, new[] { authors.Items[0].Text, authors.Items[1].Text });
 						Assert.StartsWith("Ver. ", Field<Label>(form, "About_ThisVersion").Text);
 
