@@ -29,6 +29,8 @@ namespace SybeVo.Diagnostics
         private static extern IntPtr LocalFree(IntPtr ptr);
         [DllImport("Coredll.dll", SetLastError = true)]
         private static extern bool ShellExecuteEx(ref SHELLEXECUTEINFO lpExecInfo);
+        [DllImport("Coredll.dll")]
+        private static extern bool CloseHandle(IntPtr handle);
 
 		/// <summary>
 		/// ProcessInfo class for CreateProcess()
@@ -82,12 +84,12 @@ namespace SybeVo.Diagnostics
             if(pi == null) pi = new ProcessInfo();
             // Passed as the startup-info block; it is all zeros.
             byte[] si = new byte[128];
-            // The native result is not checked, so this method returns true even when the process
-            // could not be started.
-            CreateProcess(ExeName, CmdLine, IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi);
+            // A process that could not be started returns false, with nothing to wait for.
+            if(CreateProcess(ExeName, CmdLine, IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi) == 0)
+                return false;
             if(wait){
                 // With INFINITE (-1) this blocks the calling thread until the started process
-                // exits; if the start failed, hProcess is still zero.
+                // exits.
                 WaitForSingleObject(pi.hProcess, INFINITE);
             }
             return true;
@@ -139,9 +141,12 @@ namespace SybeVo.Diagnostics
 		/// <param name="param">command line parameters</param>
         public static bool Start(string progPath, string param)
         {
-			// The handles written into pi are never closed and are not returned to the caller.
+			// The handles written into pi are not returned to the caller, so they are closed here.
 			ProcessInfo pi = new ProcessInfo();
-            return CreateProcess(progPath, param, pi, false);
+            bool started = CreateProcess(progPath, param, pi, false);
+            CloseHandle(pi.hThread);
+            CloseHandle(pi.hProcess);
+            return started;
         }
 
 		/// <summary>
@@ -152,7 +157,10 @@ namespace SybeVo.Diagnostics
         public static bool Start(string progPath, string param, bool wait)
         {
 			ProcessInfo pi = new ProcessInfo();
-            return CreateProcess(progPath, param, pi, wait);
+            bool started = CreateProcess(progPath, param, pi, wait);
+            CloseHandle(pi.hThread);
+            CloseHandle(pi.hProcess);
+            return started;
         }
     }
 }

@@ -141,6 +141,12 @@ unsigned int WaitForSingleObject(intptr_t handle, int ms)
 	}
 }
 
+/* Handles are process ids here; there is nothing to release. */
+int CloseHandle(intptr_t handle)
+{
+	return handle > 0;
+}
+
 typedef struct {
 	unsigned int cbSize;
 	unsigned int fMask;
@@ -251,6 +257,11 @@ void *LoadMenuW(void *module, int name)
 int GetMenuItemInfoW(void *menu, int item, int byPosition, void *info)
 {
 	return 0;
+}
+
+int DestroyMenu(void *menu)
+{
+	return menu != NULL;
 }
 
 int GetSystemMetrics(int index)

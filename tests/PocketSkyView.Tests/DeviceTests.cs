@@ -36,6 +36,7 @@ namespace PocketSkyView.Tests
 				string[] made = Array.ConvertAll(Directory.GetFiles(dir.Path), Path.GetFileName);
 				Array.Sort(made, StringComparer.Ordinal);
 				Assert.Equal(new[] { "a b.txt", "c" }, made);
+				Assert.False(Process.Start(Path.Combine(dir.Path, "missing"), "", true));
 			}
 		}
 
@@ -73,11 +74,42 @@ namespace PocketSkyView.Tests
 				Assert.True(fs.IsNowRootFolder());
 				Assert.False(fs.UpFolder());
 				Assert.Throws<ArgumentException>(() => fs.Location = "/");
+				Assert.Throws<ArgumentException>(() => fs.Location = Path.Combine(dir.Path, ".."));
+				Assert.Throws<DirectoryNotFoundException>(() => fs.Location = Path.Combine(dir.Path, "gone"));
+				Assert.Equal(dir.Path, fs.Location);
 
 				Assert.Equal("New Folder", fs.GetNewFolderName("New Folder").Name);
 				Directory.CreateDirectory(Path.Combine(dir.Path, "New Folder"));
 				Directory.CreateDirectory(Path.Combine(dir.Path, "New Folder (2)"));
 				Assert.Equal("New Folder (3)", fs.GetNewFolderName("New Folder").Name);
+			}
+		}
+
+		[Fact]
+		public void FolderSearch_SortsByDateInTimeOrder()
+		{
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			using (TempDir dir = new TempDir())
+			{
+				// Month first: "12/01/2020" comes after "01/02/2021" as text.
+				System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+				try
+				{
+					File.WriteAllText(Path.Combine(dir.Path, "new.txt"), "");
+					File.SetLastWriteTime(Path.Combine(dir.Path, "new.txt"), new DateTime(2021, 1, 2));
+					File.WriteAllText(Path.Combine(dir.Path, "old.txt"), "");
+					File.SetLastWriteTime(Path.Combine(dir.Path, "old.txt"), new DateTime(2020, 12, 1));
+					FolderSearch fs = new FolderSearch(new LoadString(PlatformInfo.Platform.PocketPC, PlatformInfo.OSEdition.Unknown));
+					fs.FastSearch = true;
+					fs.Location = dir.Path;
+					fs.SortKey = SortKeyType.Date;
+					fs.GetFile();
+					Assert.Equal(new[] { "old.txt", "new.txt" }, fs.ConvertAll(entry => entry.Name).ToArray());
+				}
+				finally
+				{
+					System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+				}
 			}
 		}
 	}

@@ -27,6 +27,19 @@ namespace PocketSkyView.Tests
 				.Invoke(this, new object[] { this, System.EventArgs.Empty });
 			return PathReplace(FolderList.SelectedNode);
 		}
+
+		public void Delete()
+		{
+			MenuDelete_Click(this, System.EventArgs.Empty);
+		}
+	}
+
+	public class KeyMenu : SybeVo.Windows.Forms.ContextMenuSP
+	{
+		public void Press(Keys key)
+		{
+			OnKeyDown(new KeyEventArgs(key));
+		}
 	}
 
 	/// <summary>The main form as Main starts it; needs a display (the README runs the tests under Xvfb).</summary>
@@ -44,9 +57,29 @@ namespace PocketSkyView.Tests
 			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 		}
 
-		private static void Call(object form, string name, params object[] args)
+		private static object Call(object form, string name, params object[] args)
 		{
-			form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args.Length == 0 ? null : args);
+			return form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args.Length == 0 ? null : args);
+		}
+
+		/// <summary>Runs act while every modal form it opens (a message box) is answered with answer.</summary>
+		private static void Answering(DialogResult answer, System.Action act)
+		{
+			using (Timer timer = new Timer { Interval = 100 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+					{
+						if (open.Modal)
+						{
+							open.DialogResult = answer;
+						}
+					}
+				};
+				timer.Start();
+				act();
+			}
 		}
 
 		/// <summary>Lets the form's messages and timers run until done holds, for two seconds at most.</summary>
@@ -77,6 +110,14 @@ namespace PocketSkyView.Tests
 				// A folder that is gone opens the browser on the device root.
 				Assert.Equal("/", browser.OpenOn("/nonexistent/folder"));
 			}
+			using (TempDir dir = new TempDir())
+			using (FolderBrowser browser = new FolderBrowser { SelectedPathAsRoot = true, AlternativeRootLabel = "Here" })
+			{
+				// The chosen folder is the tree's root and starts selected; Delete leaves the root.
+				Assert.Equal(dir.Path, browser.OpenOn(dir.Path));
+				Answering(DialogResult.Yes, browser.Delete);
+				Assert.True(Directory.Exists(dir.Path));
+			}
 		}
 
 		[Fact]
@@ -92,6 +133,7 @@ namespace PocketSkyView.Tests
 					using (SybeVo.Windows.Forms.SaveFileDialog dialog = SybeVo.Windows.Forms.FileDialogFactory.MakeSaveFileDialog())
 					{
 						dialog.InitialDirectory = dir.Path;
+						dialog.InitialDirectoryAsRoot = true;
 						dialog.Show();
 						Call(dialog, "Form_Activated", dialog, System.EventArgs.Empty);
 						ListView list = Field<ListView>(dialog, "FolderList");
@@ -101,7 +143,12 @@ namespace PocketSkyView.Tests
 						PumpUntil(() => list.Items.Cast<ListViewItem>().Any(item => item.Text == "made.txt"));
 						Assert.Contains("made.txt", list.Items.Cast<ListViewItem>().Select(item => item.Text));
 
-						// A close refused for want of a name stops watching; activating and closing again still work.
+						// At the root there is no up-folder row, so the file is the first row.
+						list.Items[0].Selected = true;
+						Answering(DialogResult.Yes, () => Call(dialog, "MenuDelete_Click", dialog, System.EventArgs.Empty));
+						Assert.False(File.Exists(Path.Combine(dir.Path, "made.txt")));
+
+						// A close refused for want of a name keeps the dialog open; activating and closing again still work.
 						System.ComponentModel.CancelEventArgs close = new System.ComponentModel.CancelEventArgs();
 						Call(dialog, "Form_Closing", dialog, close);
 						Assert.True(close.Cancel);
@@ -117,6 +164,31 @@ namespace PocketSkyView.Tests
 		}
 
 		[Fact]
+		public void ContextMenuSP_OpensInsideItsParentAndClicksTheChosenItem()
+		{
+			using (Form form = new Form())
+			using (KeyMenu menu = new KeyMenu())
+			{
+				string clicked = null;
+				foreach (string text in new[] { "開く", "削除", "受信" })
+				{
+					SybeVo.Windows.Forms.ContextMenuItem item = new SybeVo.Windows.Forms.ContextMenuItem();
+					item.Text = text;
+					item.Click += delegate { clicked = item.Text; };
+					menu.MenuItems.Add(item);
+				}
+				form.Show();
+				// Asked to open where no row fits, below the form's bottom edge, it opens at the top.
+				menu.Show(form, new System.Drawing.Point(0, form.Height));
+				Assert.Equal(0, menu.Top);
+				Assert.True(menu.Height > 0);
+				menu.Press(Keys.Down);
+				menu.Press(Keys.Return);
+				Assert.Equal("削除", clicked);
+			}
+		}
+
+		[Fact]
 		public void Start_OpensTheListPageWithTheSitesAuthorsAndSettings()
 		{
 			using (TempDir dir = new TempDir())
@@ -125,7 +197,7 @@ namespace PocketSkyView.Tests
 				param.SetDefault();
 				string settings = Path.Combine(param.FilePath, param.FileName);
 				param.AuthorIndexSiteList[0] = site.Site + "index_pages/person_all.html";
-				param.WorksFileSiteList.Add(site.Site);
+				param.WorksFileSiteList[0] = site.Site;
 				param.AuthorIndexDir = param.WorksFileDir = param.WorkCardDir = dir.Path;
 				Assert.True(param.Write());
 				param.SetDefault();
@@ -147,11 +219,28 @@ namespace PocketSkyView.Tests
 						Assert.Equal(new[] { "青木 春彦", "石川夏子" }, new[] { authors.Items[0].Text, authors.Items[1].Text });
 						Assert.StartsWith("Ver. ", Field<Label>(form, "About_ThisVersion").Text);
 
+						// 受信 in the author menu lists the first 20 works of the chosen author.
+						Call(form, "ActionAuthor_GetWorksFile");
+						ListView works = Field<ListView>(form, "WorkList");
+						Assert.Equal(20, works.Items.Count);
+
 						// File > online/offline flips the state and saves it.
 						MenuItem online = Field<MenuItem>(form, "Menu_Online");
 						Call(form, "Menu_Online_Click", online, System.EventArgs.Empty);
 						Assert.False(online.Checked);
 						Assert.Contains("<OnLine>0</OnLine>", File.ReadAllText(settings));
+
+						// Offline, 受信 keeps the cached works and lists them all.
+						Call(form, "ActionAuthor_GetWorksFile");
+						Assert.True(File.Exists(Path.Combine(dir.Path, "person1001.xml")));
+						Assert.Equal(23, works.Items.Count);
+
+						// An HTML index that cannot be kept as XML is still read, once.
+						File.Delete(Path.Combine(dir.Path, "authorindex.xml"));
+						Directory.CreateDirectory(Path.Combine(dir.Path, "authorindex.xml"));
+						Assert.True(HTTPAgent.GetInstance().Get(site.Site + "index_pages/person_all.html", Path.Combine(dir.Path, "person_all.html"), true));
+						Assert.True((bool)Call(form, "GetAuthorList", false));
+						Assert.True(File.Exists(Path.Combine(dir.Path, "person_all.html")));
 
 						// Document settings: unticking and re-ticking the application keeps the path the box shows.
 						param.GetApp(2).Path = "/some/folder/viewer.exe";
@@ -164,21 +253,7 @@ namespace PocketSkyView.Tests
 						Assert.Contains("<Path>/some/folder/viewer.exe</Path>", File.ReadAllText(settings));
 
 						// File > 設定の初期化, answered Yes, saves the defaults and lists each site once.
-						using (Timer yes = new Timer { Interval = 100 })
-						{
-							yes.Tick += delegate
-							{
-								foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
-								{
-									if (open != form)
-									{
-										open.DialogResult = DialogResult.Yes;
-									}
-								}
-							};
-							yes.Start();
-							Call(form, "LoadDefault_Click", null, System.EventArgs.Empty);
-						}
+						Answering(DialogResult.Yes, () => Call(form, "LoadDefault_Click", null, System.EventArgs.Empty));
 						Assert.Contains("<OnLine>1</OnLine>", File.ReadAllText(settings));
 						Assert.Equal(2, Field<ComboBox>(form, "TargetURLSelector").Items.Count);
 						Assert.Single(Field<ComboBox>(form, "AuthorIndexURL").Items);

@@ -26,7 +26,7 @@ namespace PocketSkyView.Tests
 				param.AuthorIndexDir = "/data/a";
 				param.WorksFileDir = "/data/w";
 				param.WorkCardDir = "/data/c";
-				param.ContentsDir = "/contents";
+				param.ContentsDir = "/contents/<a & b>";
 				param.WorksFileSiteList.Add("http://127.0.0.1:1/");
 				param.WorksFileSiteSelectedIndex = 2;
 				param.ContentsSiteSelectedIndex = 1;
@@ -46,7 +46,7 @@ namespace PocketSkyView.Tests
 				Assert.Equal("/data/a", param.AuthorIndexDir);
 				Assert.Equal("/data/w", param.WorksFileDir);
 				Assert.Equal("/data/c", param.WorkCardDir);
-				Assert.Equal("/contents", param.ContentsDir);
+				Assert.Equal("/contents/<a & b>", param.ContentsDir);
 				Assert.Equal(new[] { "http://www.aozora.gr.jp/", "http://mirror.aozora.gr.jp/", "http://127.0.0.1:1/" }, param.WorksFileSiteList.ToArray());
 				Assert.Equal("http://127.0.0.1:1/", param.WorksFileSite);
 				Assert.Equal(1, param.ContentsSiteSelectedIndex);

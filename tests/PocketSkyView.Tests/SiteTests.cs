@@ -109,6 +109,7 @@ namespace PocketSkyView.Tests
 
 			lib.Param.AuthorIndexFileName = "authorindex.xml";
 			lib.Exec = Parser_SybeVoAuthorIndex.GetInstance();
+			lib.Authors[2][0].Name = "<&>";
 			Assert.True(lib.Export());
 			Library kept = new Library();
 			kept.Exec = Parser_SybeVoAuthorIndex.GetInstance();
@@ -135,9 +136,14 @@ namespace PocketSkyView.Tests
 			Assert.Equal("旧字旧仮名", author.Works[2].Kanazukai);
 			Assert.Equal(5023, author.Works[22].ID);
 			Assert.All(author.Works, w => Assert.Equal(1001, w.AuthorID));
+			Author old = Author(1001, "青木 春彦");
+			Assert.True(FileParser.Parse_AozoraWorksFile_old(author.FullPath, ref old));
+			Assert.Equal("夏の歌 第1番", old.Works[0].Name);
 
 			author.Param.WorksFileConverter = Converter_SybeVoXMLWorksFile.GetInstance();
 			author.Exec = Parser_SybeVoWorksFile.GetInstance();
+			author.Works[1].Name = "<秋> & 冬";
+			author.Works[1].Kanazukai = "&";
 			Assert.True(author.Export());
 			Assert.Equal(Path.Combine(author.Param.WorksFileDir, "person1001.xml"), author.FullPath);
 			Author kept = Author(1001, "青木 春彦");
@@ -192,6 +198,48 @@ namespace PocketSkyView.Tests
 			Assert.False(work.Get(true));
 			Assert.Equal(HttpStatusCode.NotFound, HTTPAgent.GetInstance().StatusCode);
 			Assert.False(work.Exists());
+		}
+
+		[Fact]
+		public void Get_OfADownloadCutShortFailsAndLeavesNoFile()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/card1.html";
+			string path = Path.Combine(dir.Path, "card1.html");
+			Thread server = new Thread(() =>
+			{
+				// Each connection is answered with half the announced body, then dropped.
+				try
+				{
+					for (int i = 0; i < 2; i++)
+					{
+						using (TcpClient client = listener.AcceptTcpClient())
+						{
+							NetworkStream stream = client.GetStream();
+							stream.Read(new byte[4096], 0, 4096);
+							byte[] answer = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2000\r\n\r\n" + new string('x', 1000));
+							stream.Write(answer, 0, answer.Length);
+						}
+					}
+				}
+				catch (SocketException)
+				{
+					// The listener was stopped before a second request came.
+				}
+			});
+			server.Start();
+			try
+			{
+				Assert.False(HTTPAgent.GetInstance().Get(url, path, true));
+				Assert.False(File.Exists(path));
+				Assert.False(HTTPAgent.GetInstance().Get(url, path, false));
+			}
+			finally
+			{
+				listener.Stop();
+				server.Join(5000);
+			}
 		}
 
 		[Fact]

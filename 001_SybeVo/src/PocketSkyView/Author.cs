@@ -120,11 +120,10 @@ namespace SybeVo.PocketSkyView
         public string ToAuthorIndexString()
         {
             StringBuilder buf = new StringBuilder();
-            // The name is written without XML escaping, so a name containing < or & makes the
-            // index invalid.
+            // The name is escaped, so a name containing < or & reads back as it was written.
             buf.Append("\t\t<Author>\r\n");
             buf.Append("\t\t\t<ID>" + this.ID.ToString() + "</ID>\r\n");
-            buf.Append("\t\t\t<Name>" + this.Name + "</Name>\r\n");
+            buf.Append("\t\t\t<Name>" + System.Security.SecurityElement.Escape(this.Name) + "</Name>\r\n");
             buf.Append("\t\t</Author>\r\n");
             return buf.ToString();
         }

@@ -203,10 +203,10 @@ namespace SybeVo.PocketSkyView {
                         Match match = Regex_AozoraWorksFile.Match(readString);
                         if (match.Success) {
                             href = match.Result("$1");
-                            // Here an empty $3 selects $2 and anything else replaces the title
-                            // with $3 alone, with stray closing tags removed; this differs from
-                            // the new parser's rule.
-                            title = "".Equals(match.Result("$3")) ? match.Result("$2").Replace("</a>", "") : match.Result("$3").Replace("</a>", "");
+                            // Here a lone full-width space in $3 selects $2 and anything else
+                            // replaces the title with $3 alone, with stray closing tags removed;
+                            // this differs from the new parser's rule.
+                            title = "　".Equals(match.Result("$3")) ? match.Result("$2").Replace("</a>", "") : match.Result("$3").Replace("</a>", "");
                             kanazukai = match.Result("$4");
                             try {
                                 id = Convert.ToInt32(match.Result("$5"));

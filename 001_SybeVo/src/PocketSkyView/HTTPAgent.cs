@@ -89,6 +89,11 @@ namespace SybeVo.PocketSkyView
 			//Response
 			if (!GetResponce("", 0))
 			{
+				// An error response (404 and the like) is closed once the callbacks have seen it.
+				if (Response != null)
+				{
+					Response.Close();
+				}
 				return false;
 			}
 
@@ -140,6 +145,9 @@ namespace SybeVo.PocketSkyView
 				Event.BeforeResponce();
 			}
 
+			// Nothing from an earlier request is handed to this one's callbacks.
+			Response = null;
+			Exception = null;
 			try
 			{
 				//Proxy
@@ -213,12 +221,13 @@ namespace SybeVo.PocketSkyView
 			{
 				using (Stream stream = Response.GetResponseStream())
 				{
-					// FileMode.Create truncates any existing file, so a failed download can leave
-					// it partial.
+					// FileMode.Create truncates any existing file; a failed download removes what
+					// it wrote (see the catch below).
 					using (FileStream fileStream = new FileStream(fullpath, FileMode.Create, FileAccess.Write))
 					{
 						byte[] buffer = new byte[ReadBuffer];
 						int read = 0;
+						long received = 0;
 
 						while (true)
 						{
@@ -226,6 +235,7 @@ namespace SybeVo.PocketSkyView
 							if (read == 0)
 								break;
 							fileStream.Write(buffer, 0, read);
+							received += read;
 
 							if (Event != null)
 							{
@@ -234,6 +244,12 @@ namespace SybeVo.PocketSkyView
 							}
 						}
 
+						// A connection that drops midway can end the stream early without an
+						// error; a body shorter than the announced length is a failed download.
+						if (Response.ContentLength >= 0 && received != Response.ContentLength)
+						{
+							throw new IOException();
+						}
 					}
 					Response.Close();
 				}
@@ -248,19 +264,20 @@ namespace SybeVo.PocketSkyView
 			}
 			catch (Exception e)
 			{
+				// A partial file would pass for a finished download on the next Get.
+				try
+				{
+					System.IO.File.Delete(fullpath);
+				}
+				catch
+				{
+				}
 				if (Event != null)
 				{
 					Event.DuringReceiveStreamError(e);
 				}
 
 				return false;
-			}
-			finally
-			{
-				if (Event != null)
-				{
-					Event.AfterReceiveStream();
-				}
 			}
 
 		}
@@ -292,13 +309,12 @@ namespace SybeVo.PocketSkyView
 							string data = new string(buffer, 0, read);
 							builder.Append(data);
 
-							read = reader.Read(buffer, 0, ReadBuffer);
 							if (Event != null)
 							{
-								// Reports the count of the next chunk, so the first chunk is never
-								// reported and the last call passes 0.
+								// Reports the count of the chunk just appended.
 								Event.DuringReceiveStream(read);
 							}
+							read = reader.Read(buffer, 0, ReadBuffer);
 						}
 					}
 					Response.Close();
@@ -320,13 +336,6 @@ namespace SybeVo.PocketSkyView
 
 				// An empty string is returned on failure as well as for an empty body.
 				return "";
-			}
-			finally
-			{
-				if (Event != null)
-				{
-					Event.AfterReceiveStream();
-				}
 			}
 		}
 	}

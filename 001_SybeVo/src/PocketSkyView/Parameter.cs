@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Reflection;
+using System.Security;
 using System.Xml;
 using SybeVo.GetFolderInfo.FileDialog;
 
@@ -252,12 +253,12 @@ namespace SybeVo.PocketSkyView
 				{
           file.WriteLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
           file.WriteLine("<Parameters>");
-          // Values are written as they are, without escaping. A directory, site or path containing
-          // '<' or '&' produces a file that Read cannot parse past that point.
-          file.WriteLine("\t<AuthorIndexDir>" + AuthorIndexDir + "</AuthorIndexDir>");
-          file.WriteLine("\t<WorksFileDir>" + WorksFileDir + "</WorksFileDir>");
-          file.WriteLine("\t<WorkCardDir>" + WorkCardDir + "</WorkCardDir>");
-          file.WriteLine("\t<ContentsDir>" + ContentsDir + "</ContentsDir>");
+          // Text values are escaped, so a directory, site or path containing '<' or '&' reads back
+          // as it was written.
+          file.WriteLine("\t<AuthorIndexDir>" + SecurityElement.Escape(AuthorIndexDir) + "</AuthorIndexDir>");
+          file.WriteLine("\t<WorksFileDir>" + SecurityElement.Escape(WorksFileDir) + "</WorksFileDir>");
+          file.WriteLine("\t<WorkCardDir>" + SecurityElement.Escape(WorkCardDir) + "</WorkCardDir>");
+          file.WriteLine("\t<ContentsDir>" + SecurityElement.Escape(ContentsDir) + "</ContentsDir>");
 
           file.WriteLine("\t<AuthorIndexSiteList>");
           int index;
@@ -265,7 +266,7 @@ namespace SybeVo.PocketSkyView
           // selected index written after it refers to that order.
           for (index = 0; index < AuthorIndexSiteList.Count; index++)
           {
-            file.WriteLine("\t\t<AuthorIndexSite>" + AuthorIndexSiteList[index] + "</AuthorIndexSite>");
+            file.WriteLine("\t\t<AuthorIndexSite>" + SecurityElement.Escape(AuthorIndexSiteList[index]) + "</AuthorIndexSite>");
           }
           file.WriteLine("\t</AuthorIndexSiteList>");
           file.WriteLine("\t<AuthorIndexSiteSelectedIndex>" + AuthorIndexSiteSelectedIndex.ToString() + "</AuthorIndexSiteSelectedIndex>");
@@ -273,7 +274,7 @@ namespace SybeVo.PocketSkyView
           file.WriteLine("\t<WorksFileSiteList>");
           for (index = 0; index < WorksFileSiteList.Count; index++)
           {
-            file.WriteLine("\t\t<WorksFileSite>" + WorksFileSiteList[index] + "</WorksFileSite>");
+            file.WriteLine("\t\t<WorksFileSite>" + SecurityElement.Escape(WorksFileSiteList[index]) + "</WorksFileSite>");
           }
           file.WriteLine("\t</WorksFileSiteList>");
           file.WriteLine("\t<WorksFileSiteSelectedIndex>" + WorksFileSiteSelectedIndex.ToString() + "</WorksFileSiteSelectedIndex>");
@@ -281,7 +282,7 @@ namespace SybeVo.PocketSkyView
           file.WriteLine("\t<WorkCardSiteList>");
           for (index = 0; index < WorkCardSiteList.Count; index++)
           {
-            file.WriteLine("\t\t<WorkCardSite>" + WorkCardSiteList[index] + "</WorkCardSite>");
+            file.WriteLine("\t\t<WorkCardSite>" + SecurityElement.Escape(WorkCardSiteList[index]) + "</WorkCardSite>");
           }
           file.WriteLine("\t</WorkCardSiteList>");
           file.WriteLine("\t<WorkCardSiteSelectedIndex>" + WorkCardSiteSelectedIndex.ToString() + "</WorkCardSiteSelectedIndex>");
@@ -289,7 +290,7 @@ namespace SybeVo.PocketSkyView
           file.WriteLine("\t<ContentsSiteList>");
           for (index = 0; index < ContentsSiteList.Count; index++)
           {
-            file.WriteLine("\t\t<ContentsSite>" + ContentsSiteList[index] + "</ContentsSite>");
+            file.WriteLine("\t\t<ContentsSite>" + SecurityElement.Escape(ContentsSiteList[index]) + "</ContentsSite>");
           }
           file.WriteLine("\t</ContentsSiteList>");
           file.WriteLine("\t<ContentsSiteSelectedIndex>" + ContentsSiteSelectedIndex.ToString() + "</ContentsSiteSelectedIndex>");
@@ -304,23 +305,23 @@ namespace SybeVo.PocketSkyView
           file.WriteLine("\t\t<Application type=\"Text\">");
           // Each application block writes Path before ContentsPathQuoted, nested under its type,
           // which is the order Read relies on.
-          file.WriteLine("\t\t\t<Path>" + GetApp(SybeVo.PocketSkyView.WorkFileType.Text).Path + "</Path>");
+          file.WriteLine("\t\t\t<Path>" + SecurityElement.Escape(GetApp(SybeVo.PocketSkyView.WorkFileType.Text).Path) + "</Path>");
           file.WriteLine("\t\t\t<ContentsPathQuoted>" + (GetApp(SybeVo.PocketSkyView.WorkFileType.Text).ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
           file.WriteLine("\t\t</Application>");
           file.WriteLine("\t\t<Application type=\"Ruby\">");
-          file.WriteLine("\t\t\t<Path>" + GetApp(SybeVo.PocketSkyView.WorkFileType.Ruby).Path + "</Path>");
+          file.WriteLine("\t\t\t<Path>" + SecurityElement.Escape(GetApp(SybeVo.PocketSkyView.WorkFileType.Ruby).Path) + "</Path>");
           file.WriteLine("\t\t\t<ContentsPathQuoted>" + (GetApp(SybeVo.PocketSkyView.WorkFileType.Ruby).ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
           file.WriteLine("\t\t</Application>");
           file.WriteLine("\t\t<Application type=\"HTML\">");
-          file.WriteLine("\t\t\t<Path>" + GetApp(SybeVo.PocketSkyView.WorkFileType.HTML).Path + "</Path>");
+          file.WriteLine("\t\t\t<Path>" + SecurityElement.Escape(GetApp(SybeVo.PocketSkyView.WorkFileType.HTML).Path) + "</Path>");
           file.WriteLine("\t\t\t<ContentsPathQuoted>" + (GetApp(SybeVo.PocketSkyView.WorkFileType.HTML).ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
           file.WriteLine("\t\t</Application>");
           file.WriteLine("\t\t<Application type=\"EBK\">");
-          file.WriteLine("\t\t\t<Path>" + GetApp(SybeVo.PocketSkyView.WorkFileType.EBK).Path + "</Path>");
+          file.WriteLine("\t\t\t<Path>" + SecurityElement.Escape(GetApp(SybeVo.PocketSkyView.WorkFileType.EBK).Path) + "</Path>");
           file.WriteLine("\t\t\t<ContentsPathQuoted>" + (GetApp(SybeVo.PocketSkyView.WorkFileType.EBK).ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
           file.WriteLine("\t\t</Application>");
           file.WriteLine("\t\t<Application type=\"PDF\">");
-          file.WriteLine("\t\t\t<Path>" + GetApp(SybeVo.PocketSkyView.WorkFileType.PDF).Path + "</Path>");
+          file.WriteLine("\t\t\t<Path>" + SecurityElement.Escape(GetApp(SybeVo.PocketSkyView.WorkFileType.PDF).Path) + "</Path>");
           file.WriteLine("\t\t\t<ContentsPathQuoted>" + (GetApp(SybeVo.PocketSkyView.WorkFileType.PDF).ContentsPathQuoted ? "1" : "0") + "</ContentsPathQuoted>");
           file.WriteLine("\t\t</Application>");
           file.WriteLine("\t</Applications>");

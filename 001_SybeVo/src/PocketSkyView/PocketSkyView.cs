@@ -1900,12 +1900,13 @@ namespace SybeVo.PocketSkyView
 						Lib.Param.AuthorIndexFileName = "person_all.html";
 						Lib.Delete();
 						Lib.Param.AuthorIndexFileName = "authorindex.xml";
+						// Recurses so the XML branch now loads the freshly exported file; after a
+						// failed export the authors stay as the HTML import left them.
+						GetAuthorList( false );
 					}
 					UpdateMessage( "解析終了" );
 					Cursor.Current = Cursors.Default;
-					// Recurses so the XML branch now loads the freshly exported file. The result
-					// returned is that of the HTML import.
-					GetAuthorList( false );
+					// The result returned is that of the HTML import.
 					return imported;
 				}
 				#endregion
@@ -1971,7 +1972,8 @@ namespace SybeVo.PocketSkyView
 			Update();
 			Author authors = GetSelectedAuthor();
 			// 上書きの場合
-			if (overwrite)
+			// Offline nothing could replace the cache, so it is kept.
+			if (overwrite && Menu_Online.Checked)
 			{
 				// Overwrite removes both works files and clears ReadFinish, so the cache check
 				// below does not return early.
@@ -2160,7 +2162,8 @@ namespace SybeVo.PocketSkyView
 			Update();
 			Work work = GetSelectedWork();
 			// 上書きの場合
-			if (overwrite)
+			// Offline nothing could replace the card, so it is kept.
+			if (overwrite && Menu_Online.Checked)
 			{
 				// Overwrite deletes both work card files and clears ReadFinish before the lookup
 				// below.
@@ -2266,14 +2269,14 @@ namespace SybeVo.PocketSkyView
 			Work work = GetSelectedWork();
 
 			IWorkFile file = work.GetFile(type);
-			// An existing file is not downloaded again. Every path through this method returns
-			// true.
+			// An existing file is not downloaded again, and offline nothing is downloaded. Every
+			// path through this method returns true.
 			if (file.Exists())
 			{
 				Cursor.Current = Cursors.Default;
 				return true;
 			}
-			else if (file.Get(true))
+			else if (Menu_Online.Checked && file.Get(true))
 			{
 				UpdateWorkName();
 				Cursor.Current = Cursors.Default;
@@ -3094,6 +3097,7 @@ namespace SybeVo.PocketSkyView
 			{
 				this.MessageControl.Text = "データ受信中にエラーが発生しました";
 				this.MessageControl.Update();
+				SetDefault();
 			}
 
 			public void AfterReceiveStream()

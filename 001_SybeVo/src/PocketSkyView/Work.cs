@@ -88,9 +88,9 @@ namespace SybeVo.PocketSkyView
             StringBuilder buf = new StringBuilder();
             buf.Append("\t<Work>\r\n");
             buf.Append("\t\t<ID>" + this.ID.ToString() + "</ID>\r\n");
-            // Fields are written without XML escaping.
-            buf.Append("\t\t<Name>" + this.Name + "</Name>\r\n");
-            buf.Append("\t\t<Kanazukai>" + this.Kanazukai + "</Kanazukai>\r\n");
+            // The name and reading are escaped, so < or & in them reads back as it was written.
+            buf.Append("\t\t<Name>" + System.Security.SecurityElement.Escape(this.Name) + "</Name>\r\n");
+            buf.Append("\t\t<Kanazukai>" + System.Security.SecurityElement.Escape(this.Kanazukai) + "</Kanazukai>\r\n");
             buf.Append("\t\t<WorkCardPath>" + this.FilePath + "</WorkCardPath>\r\n");
             buf.Append("\t</Work>\r\n");
             return buf.ToString();

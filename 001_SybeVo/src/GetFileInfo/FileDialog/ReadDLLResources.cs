@@ -305,6 +305,9 @@ namespace SybeVo.GetFileInfo.FileDialog
         [DllImport("coredll.dll", EntryPoint = "GetMenuItemInfoW")]
         private static extern bool _GetMenuItemInfoW(IntPtr hMenu, int uItem, bool fByPosition, ref MENUITEMINFO lpmii);
 
+        [DllImport("coredll.dll", EntryPoint = "DestroyMenu")]
+        private static extern bool _DestroyMenu(IntPtr hMenu);
+
         public static string LoadMenuString(string dllName, int menuName, int menuID)
         {
             string[] retstr = LoadMenuString(dllName, new LoadMenuStringsParameter[] { new LoadMenuStringsParameter(menuName, menuID) });
@@ -365,7 +368,9 @@ namespace SybeVo.GetFileInfo.FileDialog
             try
             {
                 IntPtr menuHandle = _LoadMenuW(lib, param.Name);
-                using (mii)
+                // try/finally rather than using: mii is a struct, and using would dispose a copy
+                // taken before the text buffer below is made.
+                try
                 {
                     _GetMenuItemInfoW(menuHandle, param.ID, false, ref mii);
 
@@ -377,7 +382,7 @@ namespace SybeVo.GetFileInfo.FileDialog
                         str.Append(" ");
                     }
                     // The buffer from the first pass was built from null and so holds no
-                    // allocation; this replaces it in the local copy.
+                    // allocation; this replaces it.
                     mii.dwTypeData = new StringPtr(str.ToString());
 
                     // The second call is told the buffer holds cch + 1 characters, so the
@@ -388,6 +393,11 @@ namespace SybeVo.GetFileInfo.FileDialog
                     // A lone space means nothing was written into the buffer, and this is returned
                     // as an empty string.
                     return (mii.dwTypeData.ToString().Equals(" ") ? string.Empty : mii.dwTypeData.ToString());
+                }
+                finally
+                {
+                    mii.Dispose();
+                    _DestroyMenu(menuHandle);
                 }
             }
             catch

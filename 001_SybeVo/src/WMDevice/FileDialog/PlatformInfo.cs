@@ -95,12 +95,13 @@ namespace SybeVo.WMDevice.FileDialog
 			
 			try
 			{
-				SystemParametersInfo(SPI_GETOEMINFO, (uint)len, buf, 0);
+				// A failed call leaves the length prefix in the buffer, which is no OEM string.
+				if (!SystemParametersInfo(SPI_GETOEMINFO, (uint)len, buf, 0))
+					return "";
 
 			}
 			catch{ return "";}
-			// The buffer is decoded as UTF-16 and padding NULs are removed; if the call fails, the
-			// length prefix stays in the buffer.
+			// The buffer is decoded as UTF-16 and padding NULs are removed.
 			return Encoding.Unicode.GetString(buf, 0, len).ToString().Replace("\0", "");
 		}
 	}

@@ -129,8 +129,8 @@ namespace SybeVo.Windows.Forms
 		{
 			base.OnLostFocus(e);
 			// Losing focus closes the menu, which is why Return moves focus to the parent before
-			// running the click.
-			this.Close();
+			// running the click. A menu already hidden by Close is not closed a second time.
+			if (this.Visible) this.Close();
 		}
 
 		/// <summary>上下キーはフォーカス移動に使わず、メニューの選択に使う</summary>
@@ -195,17 +195,20 @@ namespace SybeVo.Windows.Forms
 
 			Color color = active ? SystemColors.ControlDarkDark : SystemColors.InactiveBorder;
 			e.FillPolygon(
-				new SolidBrush(color),
+				SystemBrushes.FromSystemColor(color),
 				new Point[] {
 							new Point(Width / 2, top),
 							new Point((Width - width) / 2, center),
 							new Point((Width + width) / 2, center),
 				});
 
-			e.DrawLine(
-				new Pen(SystemColors.InactiveBorder, 2),
-				right, MaxItemSize.Height - 1,
-				this.Width - right, MaxItemSize.Height - 1);
+			using (Pen pen = new Pen(SystemColors.InactiveBorder, 2))
+			{
+				e.DrawLine(
+					pen,
+					right, MaxItemSize.Height - 1,
+					this.Width - right, MaxItemSize.Height - 1);
+			}
 		}
 
 		/// <summary>下向き矢印の描画</summary>
@@ -220,17 +223,20 @@ namespace SybeVo.Windows.Forms
 
 			Color color = active ? SystemColors.ControlDarkDark : SystemColors.InactiveBorder;
 			e.FillPolygon(
-				new SolidBrush(color),
+				SystemBrushes.FromSystemColor(color),
 				new Point[] {
 							new Point(Width / 2, bottom + y),
 							new Point((Width - width) / 2, center + y),
 							new Point((Width + width) / 2, center + y),
 				});
 
-			e.DrawLine(
-				new Pen(SystemColors.InactiveBorder, 2),
-				right, y + 1,
-				this.Width - right, y + 1);
+			using (Pen pen = new Pen(SystemColors.InactiveBorder, 2))
+			{
+				e.DrawLine(
+					pen,
+					right, y + 1,
+					this.Width - right, y + 1);
+			}
 		}
 
 		/// <summary>横幅いっぱいの大きさで文字列の描画</summary>
@@ -252,10 +258,10 @@ namespace SybeVo.Windows.Forms
 					if (rect.Width < e.MeasureString(sb.ToString() + text[i], Font).Width) break;
 					sb.Insert(sb.Length - 3, text[i]);
 				}
-				e.DrawString(sb.ToString(), this.Font, new SolidBrush(color), rect);
+				e.DrawString(sb.ToString(), this.Font, SystemBrushes.FromSystemColor(color), rect);
 				return;
 			}
-			e.DrawString(text, this.Font, new SolidBrush(color), rect);
+			e.DrawString(text, this.Font, SystemBrushes.FromSystemColor(color), rect);
 		}
 
 		/// <summary>
@@ -300,9 +306,9 @@ namespace SybeVo.Windows.Forms
 			// 上矢印
 			if (this.HeightOverFlow)
 			{
-				// The up arrow is greyed while the selection is in the first page; it only marks
-				// whether scrolling back is possible.
-				DrawArrowUp(g, 0, ((SelectedIndex < this.MaxDisplay) ? false : true));
+				// The up arrow is greyed while the first item is in view; it only marks whether
+				// scrolling back is possible.
+				DrawArrowUp(g, 0, this.DisplayStartIndex > 0);
 				// When arrows are shown, the first row is used by the up arrow and items start one
 				// row lower.
 				posY += this.MaxItemSize.Height;
@@ -318,7 +324,7 @@ namespace SybeVo.Windows.Forms
 				{
 					color = item.Enabled ? SystemColors.ActiveCaptionText : SystemColors.GrayText;
 					g.FillRectangle(
-						new SolidBrush(SystemColors.ActiveCaption),
+						SystemBrushes.ActiveCaption,
 						0, posY,
 						this.Width, this.MaxItemSize.Height);
 				}
@@ -351,7 +357,7 @@ namespace SybeVo.Windows.Forms
 			// Reduced by one so the right and bottom edges of the border fall inside the bitmap.
 			rect.Width -= 1;
 			rect.Height -= 1;
-			g.DrawRectangle(new Pen(SystemColors.WindowFrame, 1), rect);
+			g.DrawRectangle(SystemPens.WindowFrame, rect);
 
 			g.Dispose();
 		}
@@ -390,7 +396,10 @@ namespace SybeVo.Windows.Forms
 				{
 					// Measures on the buffer image, so the buffer must already exist; this creates
 					// it at the current client size if not.
-					textSize = Graphics.FromImage(this.DoubleBufferImage).MeasureString(item.Text, this.Font);
+					using (Graphics g = Graphics.FromImage(this.DoubleBufferImage))
+					{
+						textSize = g.MeasureString(item.Text, this.Font);
+					}
 					if (resultSize.Width < textSize.Width)
 					{
 						resultSize = textSize;
@@ -421,6 +430,8 @@ namespace SybeVo.Windows.Forms
 			this.HeightOverFlow = false;
 			// 表示するサイズ
 			Size dispSize = new Size(0, 0);
+			// With no room for one row below pos, the menu opens at the top of the parent instead.
+			if (this.Parent.Height < this.MaxItemSize.Height + pos.Y) pos.Y = 0;
 			// Counts how many full item rows fit below pos.Y inside the parent; the first one that
 			// doesn't fit flags overflow.
 			for (int i = 0; this.MenuItems.Count > i; i++)
@@ -493,6 +504,11 @@ namespace SybeVo.Windows.Forms
 			if (disposing && (components != null))
 			{
 				components.Dispose();
+			}
+			if (disposing)
+			{
+				// The setter disposes the double buffer.
+				DoubleBufferImage = null;
 			}
 			base.Dispose(disposing);
 		}

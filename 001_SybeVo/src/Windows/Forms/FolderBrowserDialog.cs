@@ -294,7 +294,7 @@ namespace SybeVo.Windows.Forms
             FolderList.Nodes[0].Expand();
 
             FocusToInitialFolder(path);
-            if (path.Equals(Path.DirectorySeparatorChar.ToString()))
+            if (path.Equals(InternalRootPath))
             {
                 FolderList.SelectedNode = FolderList.Nodes[0];
             }
@@ -357,9 +357,8 @@ namespace SybeVo.Windows.Forms
 
         protected void MenuDelete_Click(object sender, EventArgs e)
         {
-            // The root node is never deleted. It is matched by the default device name, so a root
-            // shown under an alternative label is not covered by this check.
-            if (FolderList.SelectedNode.Text.Equals(DefaultDeviceName))
+            // The root node is never deleted, whatever label it shows.
+            if (FolderList.SelectedNode.Equals(FolderList.Nodes[0]))
             {
                 return;
             }
@@ -493,9 +492,10 @@ namespace SybeVo.Windows.Forms
                 }
 
                 TreeNode node = FolderList.Nodes[0];
-                // Walks the path one segment at a time from the root, expanding each match. Empty
-                // segments from leading or doubled separators are skipped.
-                string[] pathList = path.Split(Path.DirectorySeparatorChar);
+                // Walks the path one segment at a time from the root, expanding each match. The
+                // root node stands for InternalRootPath, so only the part below it is walked.
+                // Empty segments from leading or doubled separators are skipped.
+                string[] pathList = path.Substring(InternalRootPath.Length).Split(Path.DirectorySeparatorChar);
                 foreach (string pathStr in pathList)
                 {
                     if (pathStr.Equals(string.Empty) || node.Text.Equals(string.Empty))

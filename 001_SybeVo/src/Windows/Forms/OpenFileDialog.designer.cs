@@ -976,7 +976,7 @@ namespace SybeVo.Windows.Forms
 				{
 					System.Windows.Forms.MessageBox.Show( String.Format(ls.Message_WarningPathNotFound, fs.Location) );
 				}
-				throw new System.Exception();
+				throw;
 			}
 			//上の階層、ディレクトリを表示
 			FolderList_AddUpFolder();
@@ -1005,7 +1005,7 @@ namespace SybeVo.Windows.Forms
 				{
 					System.Windows.Forms.MessageBox.Show( String.Format(ls.Message_WarningPathNotFound, fs.Location) );
 				}
-				throw new System.Exception();
+				throw;
 			}
 			for(int i=0; i<fs.Count; i++)
 			{
@@ -1137,7 +1137,7 @@ namespace SybeVo.Windows.Forms
 		{
 			for(int i=0; i<FolderList.Items.Count; i++)
 			{
-				if(System.Text.RegularExpressions.Regex.IsMatch(FolderList.Items[i].SubItems[0].Text, String.Format("{0}",System.Text.RegularExpressions.Regex.Escape(entryName)), System.Text.RegularExpressions.RegexOptions.IgnoreCase) )
+				if(System.Text.RegularExpressions.Regex.IsMatch(FolderList.Items[i].SubItems[0].Text, String.Format("^{0}$",System.Text.RegularExpressions.Regex.Escape(entryName)), System.Text.RegularExpressions.RegexOptions.IgnoreCase) )
 				{
 					return i;
 				}

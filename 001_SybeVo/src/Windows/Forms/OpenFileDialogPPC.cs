@@ -90,7 +90,7 @@ namespace SybeVo.Windows.Forms
 			// Refreshes at most once per 500 ms, measured from the last refresh, so a burst of
 			// events for one operation rebuilds the list once; events inside the window are
 			// dropped, not queued.
-			if (this.FileSystemWatcher_AutoUpdateTimer + this.FileSystemWatcher_AutoUpdateInterval < Environment.TickCount )
+			if (Environment.TickCount - this.FileSystemWatcher_AutoUpdateTimer > this.FileSystemWatcher_AutoUpdateInterval)
 			{
 				// The watcher raises this on the thread that switched it on, the form's thread.
 				this.UpdateFolderList();
@@ -100,7 +100,7 @@ namespace SybeVo.Windows.Forms
 
 		private void OnRenamed(object source, RenamedEventArgs e)
 		{
-			if (this.FileSystemWatcher_AutoUpdateTimer + this.FileSystemWatcher_AutoUpdateInterval < Environment.TickCount )
+			if (Environment.TickCount - this.FileSystemWatcher_AutoUpdateTimer > this.FileSystemWatcher_AutoUpdateInterval)
 			{
 				this.UpdateFolderList();
 				this.FileSystemWatcher_AutoUpdateTimer = Environment.TickCount;
@@ -119,10 +119,11 @@ namespace SybeVo.Windows.Forms
 		/// <summary>Form_Closingイベント</summary>
 		protected override void Form_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// The base closing logic runs first, so watching stops even when e.Cancel is set and
-			// the dialog stays open; a later Activated only sets EnableRaisingEvents on the
-			// disposed watcher.
+			// The base closing logic runs first; when it sets e.Cancel the dialog stays open and
+			// goes on watching.
 			base.Form_Closing(sender, e);
+			if (e.Cancel)
+				return;
 
 			// 監視の中止
 			this.watcher.EnableRaisingEvents = false;
@@ -177,12 +178,12 @@ namespace SybeVo.Windows.Forms
 				child = new System.IO.DirectoryInfo(this.GetSelectedItemPath());
 			}
 
-			// On success the row before the deleted one is selected; index 0 is the up-folder row
-			// whenever one is shown, so iBackupIndex-1 is at least 0 in that case.
+			// On success the row before the deleted one is selected, or the first row when the
+			// deleted one was first (a folder with no up-folder row, such as the root).
 			if( DeleteEntry(ref child) )
 			{
 				// 終了後はひとつ前のファイルを選択する
-				this.AutoSelectFileName = this.FolderList.Items[iBackupIndex-1].SubItems[0].Text;
+				this.AutoSelectFileName = this.FolderList.Items[System.Math.Max(iBackupIndex-1, 0)].SubItems[0].Text;
 			}
 			else
 			{

@@ -91,7 +91,7 @@ namespace SybeVo.Windows.Forms
 			// At most one refresh per 500 ms; events arriving inside the window are dropped, so
 			// the list can miss the last change of a burst until another event or a manual
 			// refresh.
-			if (this.FileSystemWatcher_AutoUpdateTimer + this.FileSystemWatcher_AutoUpdateInterval < Environment.TickCount )
+			if (Environment.TickCount - this.FileSystemWatcher_AutoUpdateTimer > this.FileSystemWatcher_AutoUpdateInterval)
 			{
 				// The watcher raises this on the thread that switched it on, the form's thread.
 				this.UpdateFolderList();
@@ -101,7 +101,7 @@ namespace SybeVo.Windows.Forms
 
 		private void OnRenamed(object source, RenamedEventArgs e)
 		{
-			if (this.FileSystemWatcher_AutoUpdateTimer + this.FileSystemWatcher_AutoUpdateInterval < Environment.TickCount)
+			if (Environment.TickCount - this.FileSystemWatcher_AutoUpdateTimer > this.FileSystemWatcher_AutoUpdateInterval)
 			{
 				this.UpdateFolderList();
 				this.FileSystemWatcher_AutoUpdateTimer = Environment.TickCount;
@@ -121,10 +121,11 @@ namespace SybeVo.Windows.Forms
 		/// <summary>Form_Closing</summary>
 		protected override void Form_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// The base class may cancel the close to prompt for overwrite or creation, but
-			// watching is still stopped and disposed here, so a dialog kept open after a declined
-			// prompt no longer refreshes itself.
+			// The base class may cancel the close to prompt for overwrite or creation; a dialog
+			// kept open that way goes on watching.
 			base.Form_Closing(sender, e);
+			if (e.Cancel)
+				return;
 
 			// ファイル監視処理の停止
 			watcher.EnableRaisingEvents = false;
@@ -172,12 +173,12 @@ namespace SybeVo.Windows.Forms
 				child = new System.IO.DirectoryInfo(this.GetSelectedItemPath());
 			}
 
-			// After a delete, the row above is selected; this relies on the deleted row not being
-			// at index 0, which holds when the up-folder row sits first.
+			// After a delete, the row above is selected, or the first row when the deleted one
+			// was first (a folder with no up-folder row, such as the root).
 			if( DeleteEntry(ref child) )
 			{
                 // 終了後はひとつ前のファイルを選択する
-				this.AutoSelectFileName = this.FolderList.Items[iBackupIndex-1].SubItems[0].Text;
+				this.AutoSelectFileName = this.FolderList.Items[System.Math.Max(iBackupIndex-1, 0)].SubItems[0].Text;
 			}
 			else
 			{

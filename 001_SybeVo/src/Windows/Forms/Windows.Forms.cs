@@ -28,24 +28,24 @@ namespace SybeVo.Windows.Forms
             }
             set
             {
+                // The path is made absolute before both checks, so a relative value such as "."
+                // resolves against the current directory and ".." segments are resolved before
+                // the root check. Location changes only when both checks pass.
+                string fullName = new DirectoryInfo(value).FullName; // 相対パスから絶対パスへ変換
                 if (this.RootFolderPath.Length > 0)
                 {
                     // An empty root means no restriction. Otherwise the new location must start
                     // with the root path, compared without regard to case.
-                    if (!IsIncludePath(this.RootFolderPath, value))
+                    if (!IsIncludePath(this.RootFolderPath, fullName))
                     {
                         throw new System.ArgumentException();
                     }
                 }
-                // The path is made absolute before the existence check, so a relative value such
-                // as "." resolves against the current directory. The root check above runs on the
-                // raw value, so a relative path passes only when it textually begins with the
-                // root.
-                location = new DirectoryInfo(value).FullName; // 相対パスから絶対パスへ変換
-                if (!new DirectoryInfo(location).Exists)
+                if (!new DirectoryInfo(fullName).Exists)
                 {
                     throw new System.IO.DirectoryNotFoundException();
                 }
+                location = fullName;
             }
         }
         string location = string.Empty;
@@ -614,7 +614,9 @@ namespace SybeVo.Windows.Forms
                     case 2:
                         return this.ExtType;
                     case 3:
-                        return this.Date.ToShortDateString() + " " + this.Date.ToShortTimeString();
+                        // Sortable text ("2008-03-09T16:05:07"), so the string order is the
+                        // time order whatever the culture's date format.
+                        return this.Date.ToString("s");
                     default:
                         return this.Name;
                 }
