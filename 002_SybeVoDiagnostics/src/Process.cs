@@ -141,12 +141,7 @@ namespace SybeVo.Diagnostics
 		/// <param name="param">command line parameters</param>
         public static bool Start(string progPath, string param)
         {
-			// The handles written into pi are not returned to the caller, so they are closed here.
-			ProcessInfo pi = new ProcessInfo();
-            bool started = CreateProcess(progPath, param, pi, false);
-            CloseHandle(pi.hThread);
-            CloseHandle(pi.hProcess);
-            return started;
+            return Start(progPath, param, false);
         }
 
 		/// <summary>
@@ -156,6 +151,7 @@ namespace SybeVo.Diagnostics
 		/// <param name="param">command line parameters</param>
         public static bool Start(string progPath, string param, bool wait)
         {
+			// The handles written into pi are not returned to the caller, so they are closed here.
 			ProcessInfo pi = new ProcessInfo();
             bool started = CreateProcess(progPath, param, pi, wait);
             CloseHandle(pi.hThread);
