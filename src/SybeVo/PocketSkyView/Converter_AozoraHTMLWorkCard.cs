@@ -4,7 +4,7 @@ namespace SybeVo.PocketSkyView
 {
     public class Converter_AozoraHTMLWorkCard : IWorkCardConverter
     {
-        private static Converter_AozoraHTMLWorkCard parameter = new Converter_AozoraHTMLWorkCard();
+        private static Converter_AozoraHTMLWorkCard instance = new Converter_AozoraHTMLWorkCard();
 
         private Converter_AozoraHTMLWorkCard()
         {
@@ -12,7 +12,7 @@ namespace SybeVo.PocketSkyView
 
         public static Converter_AozoraHTMLWorkCard GetInstance()
         {
-            return parameter;
+            return instance;
         }
 
         public string GetURL(string site, Work work)

@@ -5,7 +5,7 @@ namespace SybeVo.PocketSkyView
 {
     public class Converter_AozoraHTMLWorkFile : IWorkFileConverter
     {
-        private static Converter_AozoraHTMLWorkFile parameter = new Converter_AozoraHTMLWorkFile();
+        private static Converter_AozoraHTMLWorkFile instance = new Converter_AozoraHTMLWorkFile();
 
         private Converter_AozoraHTMLWorkFile()
         {
@@ -13,7 +13,7 @@ namespace SybeVo.PocketSkyView
 
         public static Converter_AozoraHTMLWorkFile GetInstance()
         {
-            return parameter;
+            return instance;
         }
 
         /// <summary>

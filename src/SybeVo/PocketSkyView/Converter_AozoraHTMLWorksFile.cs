@@ -2,7 +2,7 @@ namespace SybeVo.PocketSkyView
 {
     public class Converter_AozoraHTMLWorksFile : IWorksFileConverter
     {
-        private static Converter_AozoraHTMLWorksFile parameter = new Converter_AozoraHTMLWorksFile();
+        private static Converter_AozoraHTMLWorksFile instance = new Converter_AozoraHTMLWorksFile();
 
         private Converter_AozoraHTMLWorksFile()
         {
@@ -10,7 +10,7 @@ namespace SybeVo.PocketSkyView
 
         public static Converter_AozoraHTMLWorksFile GetInstance()
         {
-            return parameter;
+            return instance;
         }
 
         public string GetURL(string site, Author author)

@@ -5,7 +5,7 @@ namespace SybeVo.PocketSkyView
 {
     public class Converter_SybeVoXMLWorkCard : IWorkCardConverter
     {
-        private static Converter_SybeVoXMLWorkCard parameter = new Converter_SybeVoXMLWorkCard();
+        private static Converter_SybeVoXMLWorkCard instance = new Converter_SybeVoXMLWorkCard();
 
         private Converter_SybeVoXMLWorkCard()
         {
@@ -13,7 +13,7 @@ namespace SybeVo.PocketSkyView
 
         public static Converter_SybeVoXMLWorkCard GetInstance()
         {
-            return parameter;
+            return instance;
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ namespace SybeVo.PocketSkyView
 {
     public class Converter_SybeVoXMLWorkFile : IWorkFileConverter
     {
-        private static Converter_SybeVoXMLWorkFile parameter = new Converter_SybeVoXMLWorkFile();
+        private static Converter_SybeVoXMLWorkFile instance = new Converter_SybeVoXMLWorkFile();
 
         private Converter_SybeVoXMLWorkFile()
         {
@@ -13,7 +13,7 @@ namespace SybeVo.PocketSkyView
 
         public static Converter_SybeVoXMLWorkFile GetInstance()
         {
-            return parameter;
+            return instance;
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ namespace SybeVo.PocketSkyView
 {
     public class Converter_SybeVoXMLWorksFile : IWorksFileConverter
     {
-        private static Converter_SybeVoXMLWorksFile parameter = new Converter_SybeVoXMLWorksFile();
+        private static Converter_SybeVoXMLWorksFile instance = new Converter_SybeVoXMLWorksFile();
 
         private Converter_SybeVoXMLWorksFile()
         {
@@ -10,7 +10,7 @@ namespace SybeVo.PocketSkyView
 
         public static Converter_SybeVoXMLWorksFile GetInstance()
         {
-            return parameter;
+            return instance;
         }
 
         /// <summary>
