@@ -1168,10 +1168,10 @@ namespace SybeVo.PocketSkyView
 
 		private void GetInfo()
 		{
-			Assembly thisTitle = Assembly.GetExecutingAssembly();
+			Assembly thisAssembly = Assembly.GetExecutingAssembly();
 			// FullName has the form "Name, Version=..., Culture=..., PublicKeyToken=...". The
 			// fields are read by position and split on "=".
-			string[] fullName = thisTitle.FullName.Split(',');
+			string[] fullName = thisAssembly.FullName.Split(',');
 			ThisName = fullName[0];
 			ThisVersion = new Version( fullName[1].Split('=')[1] );
 			ThisCulture = fullName[2].Split('=')[1];
@@ -1970,7 +1970,7 @@ namespace SybeVo.PocketSkyView
 		{
 			Cursor.Current = Cursors.WaitCursor;
 			Update();
-			Author authors = GetSelectedAuthor();
+			Author author = GetSelectedAuthor();
 			// 上書きの場合
 			// Offline nothing could replace the cache, so it is kept.
 			if (overwrite && Menu_Online.Checked)
@@ -1978,26 +1978,26 @@ namespace SybeVo.PocketSkyView
 				// Overwrite removes both works files and clears ReadFinish, so the cache check
 				// below does not return early.
 				DeleteWorksFile();
-				authors.Works.Clear();
+				author.Works.Clear();
 				// 下請け作品一覧ファイル読み込みフラグをなしにする
-				authors.ReadFinish = false;
+				author.ReadFinish = false;
 			}
-			if (authors.ReadFinish)
+			if (author.ReadFinish)
 			{
 				Cursor.Current = Cursors.Default;
 				return true;
 			}
 			// xml 読み込みを使う
-			authors.Param.WorksFileConverter = Converter_SybeVoXMLWorksFile.GetInstance();
-			authors.Exec = Parser_SybeVoWorksFile.GetInstance();
-			if (authors.Exists())
+			author.Param.WorksFileConverter = Converter_SybeVoXMLWorksFile.GetInstance();
+			author.Exec = Parser_SybeVoWorksFile.GetInstance();
+			if (author.Exists())
 			{
 				UpdateMessage( "解析中" );
 				// A failed XML import deletes the file and recurses, falling through to the HTML
 				// file or a new download. The returned false still reports this attempt as failed.
-				if ( ! authors.Import())
+				if ( ! author.Import())
 				{
-					authors.Delete();
+					author.Delete();
 					GetWorksFile(false);
 					Cursor.Current = Cursors.Default;
 					return false;
@@ -2007,24 +2007,24 @@ namespace SybeVo.PocketSkyView
 				return true;
 			}
 			// html 読み込みを使う
-			authors.Param.WorksFileConverter = Converter_AozoraHTMLWorksFile.GetInstance();
-			authors.Exec = Parser_AozoraWorksFile.GetInstance();
-			if (authors.Exists())
+			author.Param.WorksFileConverter = Converter_AozoraHTMLWorksFile.GetInstance();
+			author.Exec = Parser_AozoraWorksFile.GetInstance();
+			if (author.Exists())
 			{
 				UpdateMessage( "解析中" );
-				if (authors.Import())
+				if (author.Import())
 				{
 					// html → xml を変換
-					authors.Param.WorksFileConverter = Converter_SybeVoXMLWorksFile.GetInstance();
-					authors.Exec = Parser_SybeVoWorksFile.GetInstance();
+					author.Param.WorksFileConverter = Converter_SybeVoXMLWorksFile.GetInstance();
+					author.Exec = Parser_SybeVoWorksFile.GetInstance();
 					// Exports the parsed HTML as XML, then deletes the HTML so the next load takes
 					// the XML branch.
-					authors.Export();
+					author.Export();
 
 					// 古い解析法されたファイルを削除する
-					authors.Param.WorksFileConverter = Converter_AozoraHTMLWorksFile.GetInstance();
-					authors.Exec = Parser_AozoraWorksFile.GetInstance();
-					authors.Delete();
+					author.Param.WorksFileConverter = Converter_AozoraHTMLWorksFile.GetInstance();
+					author.Exec = Parser_AozoraWorksFile.GetInstance();
+					author.Delete();
 				}
 				UpdateMessage( "解析終了" );
 				Cursor.Current = Cursors.Default;
@@ -2037,7 +2037,7 @@ namespace SybeVo.PocketSkyView
 					Cursor.Current = Cursors.Default;
 					return false;
 				}
-				else if (authors.Get( true ))
+				else if (author.Get( true ))
 				{
 					// Recurses so the new download is parsed by the branches above.
 					GetWorksFile(false);
@@ -2052,16 +2052,16 @@ namespace SybeVo.PocketSkyView
 		#region Delete WorkList
 		private bool DeleteWorksFile()
 		{
-			Author authors = GetSelectedAuthor();
+			Author author = GetSelectedAuthor();
 			// XML データの削除
-			authors.Param.WorksFileConverter = Converter_SybeVoXMLWorksFile.GetInstance();
-			authors.Exec = Parser_SybeVoWorksFile.GetInstance();
-			authors.Delete();
+			author.Param.WorksFileConverter = Converter_SybeVoXMLWorksFile.GetInstance();
+			author.Exec = Parser_SybeVoWorksFile.GetInstance();
+			author.Delete();
 
 			// htmlファイルの削除
-			authors.Param.WorksFileConverter = Converter_AozoraHTMLWorksFile.GetInstance();
-			authors.Exec = Parser_AozoraWorksFile.GetInstance();
-			authors.Delete();
+			author.Param.WorksFileConverter = Converter_AozoraHTMLWorksFile.GetInstance();
+			author.Exec = Parser_AozoraWorksFile.GetInstance();
+			author.Delete();
 
 			return true;
 		}
@@ -2072,7 +2072,7 @@ namespace SybeVo.PocketSkyView
 			WorkList.Items.Clear();
 			WorkList.BeginUpdate();
 			Cursor.Current = Cursors.WaitCursor;
-			Author authors = GetSelectedAuthor();
+			Author author = GetSelectedAuthor();
 			int size = 0;
 			// The work list is filled in two passes. The first pass shows at most 20 works and
 			// sets Continue_WorkList. The next pass (on WorkList focus or a Right key in the
@@ -2080,23 +2080,23 @@ namespace SybeVo.PocketSkyView
 			// items first, then 35.
 			if (Continue_WorkList)
 			{
-				size = authors.Works.Count;
+				size = author.Works.Count;
 				Continue_WorkList = false;
 			}
 			// 制限件数
-			else if (authors.Works.Count > 20)
+			else if (author.Works.Count > 20)
 			{
 				size = 20;
 				Continue_WorkList = true;
 			}
 			else
 			{
-				size = authors.Works.Count;
+				size = author.Works.Count;
 				Continue_WorkList = false;
 			}
 			for ( int i = 0; i < size ; i++ )
 			{
-				Work work = authors.Works[i];
+				Work work = author.Works[i];
 				// 目次ファイルが未読の場合
 				if (! work.ReadFinish)
 				{
