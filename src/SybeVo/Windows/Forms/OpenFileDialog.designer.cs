@@ -635,7 +635,7 @@ namespace SybeVo.Windows.Forms
 			if(!FolderList_TrueFocus()) { return ;}
 			if(FolderList_SelectedItem_IsUpFolder()) { return; }
 			//削除す場所を記憶しておく
-			int tmpDeletePath = FolderList_SelectedIndex;
+			int iBackupIndex = FolderList_SelectedIndex;
 			// 削除するpathを読み込む
 			System.IO.FileSystemInfo entry;
 			if(FolderList_SelectedItem_IsFile())
@@ -652,12 +652,12 @@ namespace SybeVo.Windows.Forms
 				UpdateFolderList();
 				if(FolderList.Items.Count > 0)
 				{
-					this.AutoSelectFileName = FolderList.Items[System.Math.Max(tmpDeletePath-1, 0)].SubItems[0].Text;
+					this.AutoSelectFileName = FolderList.Items[System.Math.Max(iBackupIndex-1, 0)].SubItems[0].Text;
 				}
 			}
 			else
 			{
-				FolderList_SetFocus(tmpDeletePath);
+				FolderList_SetFocus(iBackupIndex);
 			}
 		}
 		protected virtual void MenuRename_Click(object sender, System.EventArgs e)
@@ -665,7 +665,7 @@ namespace SybeVo.Windows.Forms
 			if(!FolderList_TrueFocus()) { return ;}
 			if(FolderList_SelectedItem_IsUpFolder()) { return; }
 			//フォーカスを記憶しておく
-			int tmpDeletePath = FolderList_SelectedIndex;
+			int iBackupIndex = FolderList_SelectedIndex;
 			// 名前を変更するpathを読み込む
 			System.IO.FileSystemInfo entry;
 			if(FolderList_SelectedItem_IsFile())
@@ -687,7 +687,7 @@ namespace SybeVo.Windows.Forms
 			}
 			else
 			{
-				FolderList_SetFocus(tmpDeletePath);
+				FolderList_SetFocus(iBackupIndex);
 			}
 		}
 		private void MenuDetails_Click(object sender, System.EventArgs e)
@@ -781,7 +781,7 @@ namespace SybeVo.Windows.Forms
 				return;
 			}
 		}
-		private void FolderList_ColumnClick2(object sender, System.Windows.Forms.ColumnClickEventArgs e)
+		private void FolderList_ColumnClick_UpdateFolderList(object sender, System.Windows.Forms.ColumnClickEventArgs e)
 		{
 			switch(e.Column)
 			{
