@@ -365,7 +365,7 @@ namespace SybeVo.Windows.Forms
 
 		#region ユーティリティ
 		/// <summary>１番文字数の長いもののサイズを返す処理</summary>
-		private int GetItemMaxLength2()
+		private int GetItemMaxLengthIndex()
 		{
 			int MaxLength = 0;
 			int MaxLengthIndex = 0;
