@@ -80,8 +80,7 @@ namespace SybeVo.Windows.Forms
                 MessageBox.Show(string.Format(ls.Message_WarningFolderMakeError, newFolderName));
                 // If creation fails, the caller gets a DirectoryInfo for the root path rather than
                 // null.
-                char PDelim = Path.DirectorySeparatorChar;
-                return new DirectoryInfo(PDelim.ToString());
+                return new DirectoryInfo(Path.DirectorySeparatorChar.ToString());
             }
         }
 

@@ -336,7 +336,7 @@ namespace SybeVo.Windows.Forms
         protected void MenuNewFolder_Click(object sender, EventArgs e)
         {
             DirectoryInfo newDir = MakeNewFolder(PathReplace(FolderList.SelectedNode),
-                (string)ls.NewFolder);
+                ls.NewFolder);
             // The check for a name equal to the separator is how this code tells that no folder
             // was created.
             if (!newDir.Name.Equals(Path.DirectorySeparatorChar.ToString()))
@@ -374,7 +374,6 @@ namespace SybeVo.Windows.Forms
 
         protected void MenuRename_Click(object sender, EventArgs e)
         {
-            string buf = FolderList.SelectedNode.Text;
             FileSystemInfo fi = new DirectoryInfo(PathReplace(FolderList.SelectedNode));
             if (RenameEntry(ref fi))
             {

@@ -564,7 +564,7 @@ namespace SybeVo.Windows.Forms
 		protected virtual void FileTypeSelector_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// マスク文字列
-			fs.FileSearchPattern = this.FilterArray[FileTypeSelector.SelectedIndex].ToString();
+			fs.FileSearchPattern = this.FilterArray[FileTypeSelector.SelectedIndex];
 			UpdateFolderList();
 		}
 		#endregion
@@ -814,8 +814,7 @@ namespace SybeVo.Windows.Forms
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
 			// 今から並び変えで使用する情報を取得
-			int column = e.Column;
-			switch(column)
+			switch(e.Column)
 			{
 				case 0:
 					fs.SortKey = SortKeyType.Name;

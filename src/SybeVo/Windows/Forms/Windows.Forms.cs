@@ -378,7 +378,7 @@ namespace SybeVo.Windows.Forms
             // Size 0, so they show "0 KB".
             for(i=0; i<this.Count; i++)
             {
-                this[i].SizeString = ByteToKB(System.Convert.ToInt64(this[i].Size));
+                this[i].SizeString = ByteToKB(this[i].Size);
             }
             return FileCount;
 		}
@@ -488,7 +488,7 @@ namespace SybeVo.Windows.Forms
             // The key is the lower-cased extension, so ".TXT" and ".txt" share one entry. The
             // entries seeded in the constructor for .exe and .lnk win over the registry.
             if (ExtTypeTable.ContainsKey(cacheKey))
-                return ExtTypeTable[cacheKey].ToString();
+                return ExtTypeTable[cacheKey];
 
             // Two registry hops: the extension's default value gives a class name, and that
             // class's default value gives the display text. Failures are cached as unknown too, so
@@ -604,8 +604,7 @@ namespace SybeVo.Windows.Forms
         {
             get
             {
-                int typeNumber = index;
-                switch (typeNumber)
+                switch (index)
                 {
                     case 1:
                         // Padded the same way as in ToStrings so that sorting by size as a string
