@@ -1331,8 +1331,7 @@ namespace SybeVo.PocketSkyView
 			double dh, dw, dt;
 
 			#region Form サイズ取得
-			Size size = this.ClientSize;
-			w = size.Width;
+			w = this.ClientSize.Width;
 			h = this.ClientSize.Height;
 			mergin = 4;
 			#endregion
@@ -2548,8 +2547,7 @@ namespace SybeVo.PocketSkyView
 
 		private void YomiList_KeyDown(object sender, KeyEventArgs e)
 		{
-			Keys key = e.KeyCode;
-			switch (key)
+			switch (e.KeyCode)
 			{
 				case Keys.Right:
 					ListView_AutoFocus( this.AuthorList, this.AuthorList_SelectedIndex );
@@ -2597,8 +2595,7 @@ namespace SybeVo.PocketSkyView
 			{
 				return;
 			}
-			Keys key = e.KeyCode;
-			switch (key)
+			switch (e.KeyCode)
 			{
 				case Keys.Right:
 					Author author = GetSelectedAuthor();
@@ -2676,8 +2673,7 @@ namespace SybeVo.PocketSkyView
 			{
 				return;
 			}
-			Keys key = e.KeyCode;
-			switch (key)
+			switch (e.KeyCode)
 			{
 				case Keys.Right:
 					ShowContextMenu_WorkList();
@@ -2910,8 +2906,7 @@ namespace SybeVo.PocketSkyView
 		#region Panel_Preference
 		private void DataFolderPath_KeyDown(object sender, KeyEventArgs e)
 		{
-			Keys keyCode = e.KeyCode;
-			switch (keyCode)
+			switch (e.KeyCode)
 			{
 				case Keys.Up:
 					// Handled stops the combo from changing its selection on Up/Down. The keys
@@ -2928,8 +2923,7 @@ namespace SybeVo.PocketSkyView
 
 		private void ContentsFolderPath_KeyDown(object sender, KeyEventArgs e)
 		{
-			Keys keyCode = e.KeyCode;
-			switch (keyCode)
+			switch (e.KeyCode)
 			{
 				case Keys.Up:
 					e.Handled = true;
@@ -2944,8 +2938,7 @@ namespace SybeVo.PocketSkyView
 
 		private void TargetURLSelector_KeyDown(object sender, KeyEventArgs e)
 		{
-			Keys keyCode = e.KeyCode;
-			switch (keyCode)
+			switch (e.KeyCode)
 			{
 				case Keys.Up:
 					e.Handled = true;
@@ -2960,8 +2953,7 @@ namespace SybeVo.PocketSkyView
 
 		private void AuthorIndexURL_KeyDown(object sender, KeyEventArgs e)
 		{
-			Keys keyCode = e.KeyCode;
-			switch (keyCode)
+			switch (e.KeyCode)
 			{
 				case Keys.Up:
 					e.Handled = true;
@@ -2978,8 +2970,7 @@ namespace SybeVo.PocketSkyView
 		#region Panel_Document
 		private void WorkFileType_KeyDown(object sender, KeyEventArgs e)
 		{
-			Keys keyCode = e.KeyCode;
-			switch (keyCode)
+			switch (e.KeyCode)
 			{
 				case Keys.Up:
 					e.Handled = true;
@@ -2995,8 +2986,7 @@ namespace SybeVo.PocketSkyView
 
 		private void ApplicatonSelect_ComboBox_KeyDown(object sender, KeyEventArgs e)
 		{
-			Keys keyCode = e.KeyCode;
-			switch (keyCode)
+			switch (e.KeyCode)
 			{
 				case Keys.Up:
 					e.Handled = true;
