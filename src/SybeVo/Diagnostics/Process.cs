@@ -113,9 +113,9 @@ namespace SybeVo.Diagnostics
 			SHELLEXECUTEINFO shellInfo = new SHELLEXECUTEINFO();
 			// 60 is the byte size of SHELLEXECUTEINFO with 4-byte pointers: fifteen 4-byte fields,
 			// 15 * 4 = 60.
-			shellInfo.cbSize = Convert.ToUInt32(60);
-			shellInfo.dwHotKey = Convert.ToUInt32(0);
-			shellInfo.fMask = Convert.ToUInt32(0);
+			shellInfo.cbSize = 60;
+			shellInfo.dwHotKey = 0;
+			shellInfo.fMask = 0;
 			shellInfo.hIcon = IntPtr.Zero;
 			shellInfo.hInstApp = IntPtr.Zero;
 			shellInfo.hProcess = IntPtr.Zero;

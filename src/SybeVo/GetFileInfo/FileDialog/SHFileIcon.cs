@@ -302,7 +302,7 @@ namespace SybeVo.GetFileInfo.FileDialog
             // masked, while the other XORs each byte with 255 and so inverts the colors.
             if (iconNegative)
             {
-                for (int i = 0; i < (uint)wNumColors; i++)
+                for (int i = 0; i < wNumColors; i++)
                 {
                     bw.Write((byte)((palette[i] >> 16) & 255));
                     bw.Write((byte)((palette[i] >> 8) & 255));
@@ -312,7 +312,7 @@ namespace SybeVo.GetFileInfo.FileDialog
             }
             else
             {
-                for (int i = 0; i < (uint)wNumColors; i++)
+                for (int i = 0; i < wNumColors; i++)
                 {
                     bw.Write((byte)((palette[i] >> 16) ^ 255));
                     bw.Write((byte)((palette[i] >> 8) ^ 255));
@@ -357,9 +357,7 @@ namespace SybeVo.GetFileInfo.FileDialog
             DeleteObject(hMask);
             DeleteDC(hdcMem);
             ReleaseDC(IntPtr.Zero, hdc);
-            byte[] img = ms.ToArray();
-
-            return img;
+            return ms.ToArray();
         }
     }
 }

@@ -102,7 +102,7 @@ namespace SybeVo.WMDevice.FileDialog
 			}
 			catch{ return "";}
 			// The buffer is decoded as UTF-16 and padding NULs are removed.
-			return Encoding.Unicode.GetString(buf, 0, len).ToString().Replace("\0", "");
+			return Encoding.Unicode.GetString(buf, 0, len).Replace("\0", "");
 		}
 	}
 }
